@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Floor : MonoBehaviour {
+
+	void Start () {
+
+
+		enabled = false;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SkillTounokakeraGraMan : MonoBehaviour {
+	public Sprite[] skill;
+	public Sprite[] item;
+	public Sprite[] shop;
+	public float[] shopScale;
+}
