@@ -117,7 +117,7 @@ namespace UnityEngine
 	}
 
 	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor }
-	public enum SystemLanguage { Japanese, English, Chinese, ChineseSimplified, ChineseTraditional, Korean, Spanish, Indonesian }
+	public enum SystemLanguage { Japanese, English, Chinese, ChineseSimplified, ChineseTraditional, Korean, Spanish, Indonesian, French }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
