@@ -236,6 +236,8 @@ namespace UnityEngine
 
 	public class HideInInspector : Attribute { }
 
+	public class ScriptableObject : Object { }
+
 	public interface ICanvasRaycastFilter
 	{
 		bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
