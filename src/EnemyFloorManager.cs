@@ -705,7 +705,7 @@ public class EnemyFloorManager : MonoBehaviour {
 		ES2Load.Save (enemyDropItemGetSum, "enemyDropItemGetSum");
 	}
 
-	public double getCoin(int floor ,int eneNum,bool takarabako=false, bool itemBouns=true, bool skill=true){
+	public double getCoin(int floor ,int eneNum=0,bool takarabako=false, bool itemBouns=true, bool skill=true){
 		// Floors past the table reuse the last floor's coin.
 		if (floor >= floorMaxTimes) {
 			floor = floorMaxTimes - 1;

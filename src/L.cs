@@ -100,6 +100,10 @@ public static class L {
 		return sign + head.ToString ("0") + unit;
 	}
 
+	public static string Tani(intGALBETIA2 n){
+		return Tani (n.getD ());
+	}
+
 	/// <summary>
 	/// The same number as indices into the 40-sprite number font (0-9 digits, 10-13 units, 14-39
 	/// e1 to e26), rightmost symbol first, at most 10.

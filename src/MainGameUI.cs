@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Tween;
 
 public class MainGameUI : MonoBehaviour {
     public MainParameMana mainParaMana; 

@@ -11,7 +11,7 @@ public class MassageWindow : MonoBehaviour {
 	/// <summary>
 	/// Replaces any earlier callback and shows the window.
 	/// </summary>
-	public void setStart(string setimeiStr, string yesStr, yesFunc yes)
+	public void setStart(string setimeiStr, string yesStr, yesFunc yes = null)
 	{
 		setumeiText.text = setimeiStr;
 		yesText.text = yesStr;

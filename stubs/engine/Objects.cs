@@ -46,6 +46,7 @@ namespace UnityEngine
 		/// <summary>Prefabs and loaded assets are outside the scene: they never run and Find skips them.</summary>
 		internal bool asset;
 		public Transform transform { get; internal set; }
+		public GameObject gameObject { get { return this; } }
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)

@@ -91,7 +91,6 @@ namespace GoogleMobileAds.Api
 		readonly string unitId;
 		public BannerView(string adUnitId, AdPosition position) { unitId = adUnitId; }
 		public void LoadAd(AdRequest request) { Debug.Log("[Google Ads] banner loaded " + unitId); }
-		public void Destroy() { Debug.Log("[Google Ads] banner destroyed " + unitId); }
 	}
 
 	public class InterstitialAd
@@ -105,4 +104,9 @@ namespace GoogleMobileAds.Api
 	}
 }
 
-namespace ActiveUtils { }
+// ActiveUtils: the game imports the namespace and uses nothing of it; a namespace exists in a
+// compiled library only through a type.
+namespace ActiveUtils
+{
+	public static class NamespaceMarker { }
+}
