@@ -1,0 +1,47 @@
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+
+/// <summary>Starts the game through the start (host/) on a new save, against the server stand-in run in this process.</summary>
+static class Play
+{
+	static GameServer server;
+	public static string Url;
+
+	public static GameServer Server
+	{
+		get
+		{
+			if (server == null)
+			{
+				var l = new TcpListener(IPAddress.Loopback, 0);
+				l.Start();
+				int port = ((IPEndPoint)l.LocalEndpoint).Port;
+				l.Stop();
+				server = new GameServer(port, Path.Combine(Path.GetTempPath(), "server-" + port));
+				server.Start();
+				Url = "http://127.0.0.1:" + port;
+			}
+			return server;
+		}
+	}
+
+	public static string NewSave() { return Path.Combine(Path.GetTempPath(), "save-" + System.Guid.NewGuid()); }
+
+	/// <summary>A start on the given save (a new one by default), online, past the boot stages.</summary>
+	public static Host Start(string save = null, params string[] more)
+	{
+		_ = Server;
+		Host h = Host.Start(new[] { "--save", save ?? NewSave(), "--server", Url, "--seed", "7" }.Concat(more).ToArray());
+		h.Do("run 3");
+		return h;
+	}
+
+	/// <summary>Taps the tower on floor 1 every half second.</summary>
+	public static void Summon(Host h, int taps)
+	{
+		for (int i = 0; i < taps; i++) { h.Do("tap 360 620"); h.Do("run 0.5"); }
+	}
+}
