@@ -1,0 +1,50 @@
+using UnityEngine;
+using Xunit;
+
+public class SealTests
+{
+	/// <summary>A save at best floor 200 with the seal skills learned (skill 2 at 5, skill 12 at 2: range 15-22) and 22 chosen.</summary>
+	static string SealedSave()
+	{
+		string save = Play.NewSave();
+		Application.persistentDataPath = save;
+		var skills = new int[13];
+		skills[0] = 30; skills[1] = 5; skills[2] = 5; skills[12] = 2;
+		ES2.Save(skills, "heroSkillLV");
+		var floors = new int[25];
+		for (int i = 1; i < 25; i++) floors[i] = -1;
+		floors[0] = 200; floors[6] = 22;
+		ES2.Save(floors, "bestFloor");
+		return save;
+	}
+
+	[Fact]
+	public void AutoSealFloorIsClampedStoredAppliedAndKept()
+	{
+		string save = SealedSave();
+		Host h = Play.Start(save);
+		h.Do("press WindowUIMana.onZitouHuinOption");
+		var window = h.Scene.Get<AutoHuinOpWindow>();
+		Assert.True(window.gameObject.activeInHierarchy);
+		Assert.Equal("自動 : 15 - 22", window.rangeText.text);
+
+		Assert.Equal("22", window.floorText.text);
+		Assert.Equal(200 - 22, h.Scene.Get<EnemyFloorManager>().activeFloorMin);
+
+		h.Do("press AutoHuinOpWindow.onClickHuinFloor -100");
+		Assert.Equal("15", window.floorText.text);
+		Assert.Equal(15, h.Scene.Get<MyManager>().getBfo25(6));
+		Assert.Equal(200 - 15, h.Scene.Get<EnemyFloorManager>().activeFloorMin);
+		Assert.Contains("HuinTimes: 185", h.Do("screen"));
+		h.Do("press AutoHuinOpWindow.onClickHuinFloor 1000");
+		Assert.Equal(22, h.Scene.Get<MyManager>().getBfo25(6));
+		h.Do("press AutoHuinOpWindow.close");
+		Assert.False(window.gameObject.activeInHierarchy);
+		h.Do("quit");
+
+		// A new start reads the choice back.
+		h = Play.Start(save);
+		Assert.Equal(22, h.Scene.Get<MyManager>().getBfo25(6));
+		Assert.Equal(200 - 22, h.Scene.Get<EnemyFloorManager>().activeFloorMin);
+	}
+}

@@ -1,0 +1,46 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class SkillTests
+{
+	static bool Doping(Host h)
+	{
+		return (bool)typeof(MyManager).GetField("skillDoping", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(h.Scene.Get<MyManager>());
+	}
+
+	[Fact]
+	public void DopingRunsForItsTimeThenRecoversAndTheShopRecoversIt()
+	{
+		string save = Play.NewSave();
+		Application.persistentDataPath = save;
+		var skills = new int[13];
+		skills[0] = 30; skills[6] = 1;
+		ES2.Save(skills, "heroSkillLV");
+		var floors = new int[25];
+		for (int i = 1; i < 25; i++) floors[i] = -1;
+		floors[0] = 30; floors[4] = 10;
+		ES2.Save(floors, "bestFloor");
+
+		Host h = Play.Start(save);
+		var skill = h.Scene.Get<ZikkouSkillManager>();
+		Assert.True(skill.skillButton[0].activeSelf);
+		Assert.False(skill.skillButton[1].activeSelf);
+		h.Do("press ZikkouSkillManager.onClickSkillButton 0");
+		Assert.True(Doping(h));
+		h.Do("run 31");
+		Assert.False(Doping(h));
+		Assert.Equal(1, skill.useSkillTimes());
+		// A recovering skill cannot be pressed.
+		h.Do("press ZikkouSkillManager.onClickSkillButton 0");
+		Assert.False(Doping(h));
+
+		// The shop's skill recovery costs 4 crystals a recovering skill.
+		h.Do("press MainGameUI.onClickShopButton");
+		h.Do("click game/UI/shopList/mask/contentView/row(Clone)[2]/buttonCLVUP");
+		Assert.Equal(0, skill.useSkillTimes());
+		Assert.Equal(6, h.Scene.Get<MyManager>().getBfo25(4));
+		h.Do("press ZikkouSkillManager.onClickSkillButton 0");
+		Assert.True(Doping(h));
+	}
+}
