@@ -22,7 +22,7 @@ public class Host
 	const string Usage =
 @"options: --save DIR  --lang ja|en|zh-CN|zh-TW|ko|sp|id  --platform android|ios|editor
          --server URL (the game-server stand-in; none: offline)  --screen WxH  --seed N  --log
-commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 | press Class.method [INT] | click PATH
+commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 | press Class.method [INT] | click PATH | hover PATH
           type PATH TEXT | escape | pause | resume | screen | quit";
 
 	static readonly Dictionary<string, SystemLanguage> languages = new Dictionary<string, SystemLanguage>
@@ -92,6 +92,7 @@ commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 | press Class.method [INT] | 
 				case "drag": Engine.Drag(new Vector2(F(1), F(2)), new Vector2(F(3), F(4))); return "";
 				case "press": return Press(w[1], w.Length > 2 ? int.Parse(w[2]) : (int?)null);
 				case "click": Engine.Click(Find(w[1])); return "";
+				case "hover": Engine.Enter(Find(w[1])); return "";
 				case "type":
 					Find(w[1]).GetComponent<InputField>().text = string.Join(" ", w.Skip(2));
 					Engine.Step();

@@ -17,6 +17,8 @@ public class Scene
 	/// <summary>The scene's one instance of each manager class.</summary>
 	readonly Dictionary<Type, Component> single = new Dictionary<Type, Component>();
 	FirstL labels;
+	/// <summary>The lists' scrolls and row templates, filled after the managers.</summary>
+	readonly List<Component> lists = new List<Component>();
 	readonly Dictionary<(Type, string), Func<Component, object>> exceptions = new Dictionary<(Type, string), Func<Component, object>>();
 
 	// Array lengths the code indexes; the rest get DefaultLength.
@@ -88,8 +90,8 @@ public class Scene
 		Single<KuestWindow>(UI, null, false); Single<HuguaiHoukokuNet>(UI, "windowHoukoku", false);
 		List<ListSoldierContentMane, SoldierListContent>("soldierList");
 		List<ListShopContentMane, ShopListContent>("shopList");
-		Obj("heroList", UI, false);
-		Obj("kakeraList", UI, false);
+		List<ListHeroContentMane, HeroListContent>("heroList");
+		List<ListKakeraContentMane, KakeraListContent>("kakeraList");
 		labels = Obj("labels", UI).AddComponent<FirstL>();
 		labels.ls = new[] { "勇者", "獲得アイテム", "クエスト", "デイリーボーナス" };
 		labels.texts = labels.ls.Select(k => Obj("label", labels.gameObject).AddComponent<Text>()).ToArray();
@@ -112,7 +114,8 @@ public class Scene
 		scroll.contentViewRT = scroll.contentView.GetComponent<RectTransform>();
 		scroll.contentViewRT.sizeDelta = new Vector2(700, 120);
 		scroll.content = Obj("row", scroll.contentView);
-		scroll.content.AddComponent<TRow>();
+		lists.Add(scroll);
+		lists.Add(scroll.content.AddComponent<TRow>());
 		scroll.content.AddComponent<ButtonScriptUpDownExit>();
 	}
 
@@ -134,8 +137,8 @@ public class Scene
 		exceptions[(typeof(WindowUIMana), "takarabakoWindow")] = c => TakarabakoWindow(c.gameObject);
 		exceptions[(typeof(MainGameUI), "soldierList")] = c => Get<ListSoldierContentMane>().gameObject;
 		exceptions[(typeof(MainGameUI), "shopList")] = c => Get<ListShopContentMane>().gameObject;
-		exceptions[(typeof(MainGameUI), "heroList")] = c => UI.transform.Find("heroList").gameObject;
-		exceptions[(typeof(MainGameUI), "kakeraList")] = c => UI.transform.Find("kakeraList").gameObject;
+		exceptions[(typeof(MainGameUI), "heroList")] = c => Get<ListHeroContentMane>().gameObject;
+		exceptions[(typeof(MainGameUI), "kakeraList")] = c => Get<ListKakeraContentMane>().gameObject;
 		exceptions[(typeof(AdsMana), "appbankanerC")] = c => Ad<NendAdBanner>(((AdsMana)c).appbankaner);
 		exceptions[(typeof(AdsMana), "nendBanerC")] = c => Ad<NendAdBanner>(((AdsMana)c).nendBaner);
 		exceptions[(typeof(AdsMana), "nendAi1_appbank")] = c => Ad<NendAdIcon>(Obj("nendAi1_appbank", c.gameObject, false)).gameObject;
@@ -152,10 +155,11 @@ public class Scene
 		Fill(windows);
 		Fill(Get<StoreAndroidFunc>());
 		foreach (Component c in single.Values.ToArray()) Fill(c);
-		foreach (Component row in new Component[] { labels, Get<ListSoldierContentMane>().uiScrollC.content.GetComponent<SoldierListContent>(),
-			Get<ListShopContentMane>().uiScrollC.content.GetComponent<ShopListContent>(),
-			Get<ListSoldierContentMane>().uiScrollC, Get<ListShopContentMane>().uiScrollC }) Fill(row);
+		Fill(labels);
+		foreach (Component c in lists) Fill(c);
 		L.sde = Obj("debugText", UI).AddComponent<Text>();
+		// What the device's native side reports to the game: the kind of device (a phone, not "tb").
+		Get<AdsMana>().setTablet("sp");
 	}
 
 	static RectTransform Rect(string name, GameObject parent, float w, float h)

@@ -14,9 +14,9 @@ public class StartTests
 		{
 			Host h = Play.Start();
 			string screen = h.Do("screen");
-			// The ads start on the server's info once the device reports its kind, or after 10 s; the
-			// banner is picked 5 s later.
-			h.Do("run 16");
+			// The ads start on the server's info and the device's report; the banner is picked 5 s
+			// later.
+			h.Do("run 6");
 			Assert.Contains("MainGameUI/Coin: 0", screen);
 			Assert.Contains("MainGameUI/BestFloor: 1", screen);
 			Assert.True(GameObject.Find("floorObj").transform.childCount > 0);

@@ -1,0 +1,36 @@
+using UnityEngine;
+using Xunit;
+
+public class ItemTests
+{
+	[Fact]
+	public void TheDropEnemysChestGivesAnItemThatTheItemListShows()
+	{
+		string save = Play.NewSave();
+		Application.persistentDataPath = save;
+		var skills = new int[13];
+		skills[0] = 200; skills[1] = 5;
+		ES2.Save(skills, "heroSkillLV");
+		var floors = new int[25];
+		for (int i = 1; i < 25; i++) floors[i] = -1;
+		floors[0] = 50;
+		ES2.Save(floors, "bestFloor");
+		Host h = Play.Start(save);
+
+		// A double tap flies the camera to the top; heroes are summoned on floor 50, whose last
+		// enemy carries the first drop.
+		h.Do("tap 360 1000"); h.Do("run 0.1"); h.Do("tap 360 1000"); h.Do("run 3");
+		Assert.Equal(50 * 128, h.Scene.Get<Camera>().transform.position.y);
+		for (int i = 0; i < 20; i++) { h.Do("tap 360 540"); h.Do("run 0.5"); }
+		h.Do("run 10");
+		Assert.Equal(1, h.Scene.Get<MainParameMana>().getNotGetItemTimes());
+
+		h.Do("press MainGameUI.takarabakoOnButton");
+		string screen = h.Do("screen");
+		Assert.Contains("takarabakoWindow/Window1/Name: 勇者の剣 1LV", screen);
+		Assert.Equal(1, h.Scene.Get<KakeraParameMane>().getItemLv(2));
+		h.Do("press WindowUIMana.onTakarabakoWindowCloseButton");
+		h.Do("press MainGameUI.onClickTounokakeraButton");
+		Assert.Contains("kakeraList/mask/contentView/row(Clone)/textName: 勇者の剣 1LV", h.Do("screen"));
+	}
+}
