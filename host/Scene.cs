@@ -17,6 +17,7 @@ public class Scene
 	/// <summary>The scene's one instance of each manager class.</summary>
 	readonly Dictionary<Type, Component> single = new Dictionary<Type, Component>();
 	FirstL labels;
+	GameObject mainList;
 	/// <summary>The lists' scrolls and row templates, filled after the managers.</summary>
 	readonly List<Component> lists = new List<Component>();
 	readonly Dictionary<(Type, string), Func<Component, object>> exceptions = new Dictionary<(Type, string), Func<Component, object>>();
@@ -88,6 +89,8 @@ public class Scene
 		Single<YesNoWindow>(UI, null, false); Single<YesWindow>(UI, null, false); Single<MassageWindow>(UI, null, false);
 		Single<AutoHuinOpWindow>(UI, null, false); Single<InfoWindow>(UI, "windowInfo", false);
 		Single<KuestWindow>(UI, null, false); Single<HuguaiHoukokuNet>(UI, "windowHoukoku", false);
+		// The bottom panel holds the lists.
+		mainList = Obj("mainList", UI, false);
 		List<ListSoldierContentMane, SoldierListContent>("soldierList");
 		List<ListShopContentMane, ShopListContent>("shopList");
 		List<ListHeroContentMane, HeroListContent>("heroList");
@@ -104,7 +107,7 @@ public class Scene
 	/// <summary>A list screen: a UIScroll with its list manager, and the row template they clone.</summary>
 	void List<TManager, TRow>(string name) where TManager : ExtendsListContentMane, new() where TRow : Component, new()
 	{
-		TManager m = Single<TManager>(UI, name, false);
+		TManager m = Single<TManager>(mainList, name, false);
 		UIScroll scroll = m.gameObject.AddComponent<UIScroll>();
 		m.uiScrollC = scroll;
 		scroll.listContentMane = m;
@@ -135,6 +138,7 @@ public class Scene
 		exceptions[(typeof(WindowUIMana), "massageWindow")] = c => Get<MassageWindow>().gameObject;
 		exceptions[(typeof(WindowUIMana), "windowInfo")] = c => Get<InfoWindow>().gameObject;
 		exceptions[(typeof(WindowUIMana), "takarabakoWindow")] = c => TakarabakoWindow(c.gameObject);
+		exceptions[(typeof(MainGameUI), "mainList")] = c => mainList;
 		exceptions[(typeof(MainGameUI), "soldierList")] = c => Get<ListSoldierContentMane>().gameObject;
 		exceptions[(typeof(MainGameUI), "shopList")] = c => Get<ListShopContentMane>().gameObject;
 		exceptions[(typeof(MainGameUI), "heroList")] = c => Get<ListHeroContentMane>().gameObject;

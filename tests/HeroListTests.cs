@@ -32,10 +32,10 @@ public class HeroListTests
 		{
 			for (int i = 0; i < 7; i++)
 			{
-				var row = Host.Find("game/UI/heroList/mask/contentView/row(Clone)[" + i + "]");
+				var row = Host.Find("game/UI/mainList/heroList/mask/contentView/row(Clone)[" + i + "]");
 				if (row.activeInHierarchy && row.GetComponent<HeroListContent>().textName.text == name) return row.GetComponent<HeroListContent>();
 			}
-			h.Do("hover game/UI/heroList/canvasBSEnter");
+			h.Do("hover game/UI/mainList/heroList/canvasBSEnter");
 			h.Do("drag 360 100 360 350");
 			h.Do("run 1");
 		}
@@ -44,8 +44,8 @@ public class HeroListTests
 
 	static string PathOf(HeroListContent row)
 	{
-		var rows = Host.Find("game/UI/heroList/mask/contentView").transform.Cast<Transform>().ToList();
-		return "game/UI/heroList/mask/contentView/row(Clone)[" + rows.IndexOf(row.transform) + "]";
+		var rows = Host.Find("game/UI/mainList/heroList/mask/contentView").transform.Cast<Transform>().ToList();
+		return "game/UI/mainList/heroList/mask/contentView/row(Clone)[" + rows.IndexOf(row.transform) + "]";
 	}
 
 	[Fact]

@@ -37,7 +37,7 @@ public class SkillTests
 
 		// The shop's skill recovery costs 4 crystals a recovering skill.
 		h.Do("press MainGameUI.onClickShopButton");
-		h.Do("click game/UI/shopList/mask/contentView/row(Clone)[2]/buttonCLVUP");
+		h.Do("click game/UI/mainList/shopList/mask/contentView/row(Clone)[2]/buttonCLVUP");
 		Assert.Equal(0, skill.useSkillTimes());
 		Assert.Equal(6, h.Scene.Get<MyManager>().getBfo25(4));
 		h.Do("press ZikkouSkillManager.onClickSkillButton 0");
