@@ -8,7 +8,7 @@ using UnityEngine;
 static class Play
 {
 	static GameServer server;
-	public static string Url;
+	public static string Url, ServerData;
 
 	public static GameServer Server
 	{
@@ -20,7 +20,8 @@ static class Play
 				l.Start();
 				int port = ((IPEndPoint)l.LocalEndpoint).Port;
 				l.Stop();
-				server = new GameServer(port, Path.Combine(Path.GetTempPath(), "server-" + port));
+				ServerData = Path.Combine(Path.GetTempPath(), "server-" + port);
+				server = new GameServer(port, ServerData);
 				server.Start();
 				Url = "http://127.0.0.1:" + port;
 			}
