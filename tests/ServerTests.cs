@@ -1,0 +1,43 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ServerTests
+{
+	[Fact]
+	public void MidScoresAndCrystalUseReachTheServer()
+	{
+		string save = Play.NewSave();
+		Application.persistentDataPath = save;
+		var skills = new int[13];
+		skills[0] = 100; skills[1] = 5;
+		ES2.Save(skills, "heroSkillLV");
+		var floors = new int[25];
+		for (int i = 1; i < 25; i++) floors[i] = -1;
+		floors[0] = 24; floors[4] = 15;
+		ES2.Save(floors, "bestFloor");
+		var server = Play.Server;
+		int before = server.Received.Count;
+		Host h = Play.Start(save);
+
+		// The MID the server gives this player ID, written back once.
+		double id = h.Scene.Get<MainParameMana>().getID();
+		long mid = server.Mids[id.ToString()];
+		Assert.Equal(mid, h.Scene.Get<MainParameMana>().getMID());
+		var writes = server.Received.Skip(before).Where(r => r["endpoint"] == "PlayerMIDWrite.php").ToList();
+		Assert.Single(writes);
+		Assert.Equal(mid.ToString(), writes[0]["s_mid"]);
+
+		// Climbing to floor 25 sends the player and the score.
+		h.Do("tap 360 1000"); h.Do("run 0.1"); h.Do("tap 360 1000"); h.Do("run 3");
+		for (int i = 0; i < 30 && h.Scene.Get<MyManager>().bestFloor < 25; i++) { h.Do("tap 360 540"); h.Do("run 1"); }
+		Assert.Contains(server.Received.Skip(before).ToArray(), r => r["endpoint"] == "S1Write.php" && r["s_nowfloor"] == "25");
+		Assert.Contains(server.Received.Skip(before).ToArray(), r => r["endpoint"] == "PlayerWrite.php" && r["s_id"] == id.ToString());
+
+		// Crystals spent in the shop are reported 5 s later.
+		h.Do("press MainGameUI.onClickShopButton");
+		h.Do("click game/UI/mainList/shopList/mask/contentView/row(Clone)[0]/buttonCLVUP");
+		h.Do("run 6");
+		Assert.Contains(server.Received.Skip(before).ToArray(), r => r["endpoint"] == "CrystalInfoMID.php" && r["s_useTimes"] == "10");
+	}
+}
