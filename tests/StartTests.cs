@@ -19,6 +19,7 @@ public class StartTests
 			h.Do("run 6");
 			Assert.Contains("MainGameUI/Coin: 0", screen);
 			Assert.Contains("MainGameUI/BestFloor: 1", screen);
+			Assert.Contains("game/UI/labels/label: クエスト", screen);
 			Assert.True(GameObject.Find("floorObj").transform.childCount > 0);
 			Assert.True(GameObject.Find("enemyObj").transform.childCount > 0);
 			// The loader is gone, the camera runs, the ads are on.
