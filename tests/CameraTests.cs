@@ -9,12 +9,7 @@ public class CameraTests
 	[Fact]
 	public void DragsScrollWithinTheTowerDoubleTapFliesUpAndTheHeightIsKept()
 	{
-		string save = Play.NewSave();
-		Application.persistentDataPath = save;
-		var floors = new int[25];
-		for (int i = 1; i < 25; i++) floors[i] = -1;
-		floors[0] = 50;
-		ES2.Save(floors, "bestFloor");
+		string save = Play.Save(50);
 		Host h = Play.Start(save);
 		float start = CameraY(h);
 

@@ -4,26 +4,6 @@ using Xunit;
 
 public class HeroListTests
 {
-	/// <summary>A save with the given coins, hero skill levels and best floor, holding item 2 at level 3.</summary>
-	static string Save(double coin, int[] skills, int bestFloor)
-	{
-		string save = Play.NewSave();
-		Application.persistentDataPath = save;
-		ES2.Save(coin, "coin");
-		ES2.Save(skills, "heroSkillLV");
-		var floors = new int[25];
-		for (int i = 1; i < 25; i++) floors[i] = -1;
-		floors[0] = bestFloor;
-		ES2.Save(floors, "bestFloor");
-		var items = Enumerable.Repeat(-1, 150).ToArray();
-		items[0] = 2;
-		ES2.Save(items, "getItemID");
-		var levels = new int[300];
-		levels[150 + 2] = 3;
-		ES2.Save(levels, "itemIDLV");
-		return save;
-	}
-
 	/// <summary>The hero list's row that shows the entry of that name, scrolling down to it.</summary>
 	static HeroListContent Row(Host h, string name)
 	{
@@ -51,9 +31,7 @@ public class HeroListTests
 	[Fact]
 	public void CoinsBuyASkillLevelThatTakesEffectAndShortCoinsAreRefused()
 	{
-		var skills = new int[13];
-		skills[0] = 1;
-		Host h = Play.Start(Save(5000, skills, 10));
+		Host h = Play.Start(Play.Save(10, skills: Play.Skills((0, 1)), item: 2, coin: 5000));
 		Assert.Contains("HeroTimes: 0/5", h.Do("screen"));
 		HeroListContent summon = Row(h, "召喚");
 		h.Do("click " + PathOf(summon) + "/buttonCLVUP");
@@ -73,8 +51,7 @@ public class HeroListTests
 	{
 		var skills = Enumerable.Repeat(1, 13).ToArray();
 		skills[0] = 600; skills[11] = 0; skills[12] = 0;
-		string save = Save(2e13, skills, 600);
-		Application.persistentDataPath = save;
+		string save = Play.Save(600, skills: skills, item: 2, coin: 2e13);
 		ES2.Save(new[] { 5, 0, 0, 0, 0, 0, 0, 0 }, "lvMy");
 		Host h = Play.Start(save);
 		Assert.Equal(0, h.Scene.Get<MainParameMana>().resetTimes);
@@ -89,7 +66,7 @@ public class HeroListTests
 		Assert.Equal(1, h.Scene.Get<ParameMane>().heroSkillLV[0]);
 		Assert.Equal(0, h.Scene.Get<ParameMane>().heroSkillLV[1]);
 		Assert.Equal(0, h.Scene.Get<ParameMane>().lvMy[0]);
-		Assert.Equal(3, h.Scene.Get<KakeraParameMane>().getItemLv(2));
+		Assert.Equal(1, h.Scene.Get<KakeraParameMane>().getItemLv(2));
 		Assert.Contains("BestFloor: 1", h.Do("screen"));
 	}
 }

@@ -6,16 +6,7 @@ public class ItemTests
 	[Fact]
 	public void TheDropEnemysChestGivesAnItemThatTheItemListShows()
 	{
-		string save = Play.NewSave();
-		Application.persistentDataPath = save;
-		var skills = new int[13];
-		skills[0] = 200; skills[1] = 5;
-		ES2.Save(skills, "heroSkillLV");
-		var floors = new int[25];
-		for (int i = 1; i < 25; i++) floors[i] = -1;
-		floors[0] = 50;
-		ES2.Save(floors, "bestFloor");
-		Host h = Play.Start(save);
+		Host h = Play.Start(Play.Save(50, skills: Play.Skills((0, 200), (1, 5))));
 
 		// A double tap flies the camera to the top; heroes are summoned on floor 50, whose last
 		// enemy carries the first drop.

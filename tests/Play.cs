@@ -31,6 +31,39 @@ static class Play
 
 	public static string NewSave() { return Path.Combine(Path.GetTempPath(), "save-" + System.Guid.NewGuid()); }
 
+	/// <summary>
+	/// A save a player could have: the best floor and crystals (MyManager's bfo25), and if given the
+	/// hero skill levels, one item held at level 1 and the coins. Application.persistentDataPath is
+	/// left on it, so a test can write more.
+	/// </summary>
+	public static string Save(int bestFloor, int crystals = 0, int[] skills = null, int item = -1, double coin = -1)
+	{
+		string save = NewSave();
+		Application.persistentDataPath = save;
+		var floors = Enumerable.Repeat(-1, 25).ToArray();
+		floors[0] = bestFloor; floors[4] = crystals;
+		ES2.Save(floors, "bestFloor");
+		if (skills != null) ES2.Save(skills, "heroSkillLV");
+		if (coin >= 0) ES2.Save(coin, "coin");
+		if (item >= 0)
+		{
+			var items = Enumerable.Repeat(-1, 150).ToArray();
+			items[0] = item;
+			ES2.Save(items, "getItemID");
+			var levels = new int[300];
+			levels[150 + item] = 1;
+			ES2.Save(levels, "itemIDLV");
+		}
+		return save;
+	}
+
+	public static int[] Skills(params (int id, int lv)[] levels)
+	{
+		var skills = new int[13];
+		foreach (var l in levels) skills[l.id] = l.lv;
+		return skills;
+	}
+
 	/// <summary>A start on the given save (a new one by default), online, past the boot stages.</summary>
 	public static Host Start(string save = null, params string[] more)
 	{

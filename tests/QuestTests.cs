@@ -9,19 +9,8 @@ public class QuestTests
 	[Fact]
 	public void AQuestStartsCountsAndPaysWhenItsTimeIsUp()
 	{
-		string save = Play.NewSave();
-		Application.persistentDataPath = save;
-		var floors = new int[25];
-		for (int i = 1; i < 25; i++) floors[i] = -1;
-		floors[0] = 30; floors[4] = 0;
-		ES2.Save(floors, "bestFloor");
 		// The adventurer's map (item 39) makes quests happen.
-		var items = Enumerable.Repeat(-1, 150).ToArray();
-		items[0] = 39;
-		ES2.Save(items, "getItemID");
-		var levels = new int[300];
-		levels[150 + 39] = 1;
-		ES2.Save(levels, "itemIDLV");
+		string save = Play.Save(30, item: 39);
 		Host h = Play.Start(save);
 
 		h.Do("press KuesutoMana.openKuestWindow");

@@ -6,14 +6,9 @@ public class SealTests
 	/// <summary>A save at best floor 200 with the seal skills learned (skill 2 at 5, skill 12 at 2: range 15-22) and 22 chosen.</summary>
 	static string SealedSave()
 	{
-		string save = Play.NewSave();
-		Application.persistentDataPath = save;
-		var skills = new int[13];
-		skills[0] = 30; skills[1] = 5; skills[2] = 5; skills[12] = 2;
-		ES2.Save(skills, "heroSkillLV");
-		var floors = new int[25];
-		for (int i = 1; i < 25; i++) floors[i] = -1;
-		floors[0] = 200; floors[6] = 22;
+		string save = Play.Save(200, skills: Play.Skills((0, 30), (1, 5), (2, 5), (12, 2)));
+		int[] floors = ES2.LoadArray<int>("bestFloor");
+		floors[6] = 22;
 		ES2.Save(floors, "bestFloor");
 		return save;
 	}

@@ -7,15 +7,7 @@ public class ServerTests
 	[Fact]
 	public void MidScoresAndCrystalUseReachTheServer()
 	{
-		string save = Play.NewSave();
-		Application.persistentDataPath = save;
-		var skills = new int[13];
-		skills[0] = 100; skills[1] = 5;
-		ES2.Save(skills, "heroSkillLV");
-		var floors = new int[25];
-		for (int i = 1; i < 25; i++) floors[i] = -1;
-		floors[0] = 24; floors[4] = 15;
-		ES2.Save(floors, "bestFloor");
+		string save = Play.Save(24, 15, Play.Skills((0, 100), (1, 5)));
 		var server = Play.Server;
 		int before = server.Received.Count;
 		Host h = Play.Start(save);

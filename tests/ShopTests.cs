@@ -9,13 +9,7 @@ public class ShopTests
 
 	static Host Start(int crystals)
 	{
-		string save = Play.NewSave();
-		Application.persistentDataPath = save;
-		var floors = new int[25];
-		for (int i = 1; i < 25; i++) floors[i] = -1;
-		floors[0] = 10; floors[4] = crystals;
-		ES2.Save(floors, "bestFloor");
-		Host h = Play.Start(save);
+		Host h = Play.Start(Play.Save(10, crystals));
 		h.Do("press MainGameUI.onClickShopButton");
 		return h;
 	}

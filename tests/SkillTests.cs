@@ -12,17 +12,7 @@ public class SkillTests
 	[Fact]
 	public void DopingRunsForItsTimeThenRecoversAndTheShopRecoversIt()
 	{
-		string save = Play.NewSave();
-		Application.persistentDataPath = save;
-		var skills = new int[13];
-		skills[0] = 30; skills[6] = 1;
-		ES2.Save(skills, "heroSkillLV");
-		var floors = new int[25];
-		for (int i = 1; i < 25; i++) floors[i] = -1;
-		floors[0] = 30; floors[4] = 10;
-		ES2.Save(floors, "bestFloor");
-
-		Host h = Play.Start(save);
+		Host h = Play.Start(Play.Save(30, 10, Play.Skills((0, 30), (6, 1))));
 		var skill = h.Scene.Get<ZikkouSkillManager>();
 		Assert.True(skill.skillButton[0].activeSelf);
 		Assert.False(skill.skillButton[1].activeSelf);

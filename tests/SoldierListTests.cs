@@ -16,10 +16,7 @@ public class SoldierListTests
 	[Fact]
 	public void CoinsBuySoldierLevelsUnaffordableOnesAreRefusedAndOffStopsSpawning()
 	{
-		string save = Play.NewSave();
-		Application.persistentDataPath = save;
-		ES2.Save(1000.0, "coin");
-		Host h = Play.Start(save);
+		Host h = Play.Start(Play.Save(1, coin: 1000));
 		h.Do("press MainGameUI.onClickSoldierButton");
 		h.Do("click " + Rows + "[0]/buttonCLVUP");
 		Assert.Equal(1, h.Scene.Get<ParameMane>().lvMy[0]);
