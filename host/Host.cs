@@ -106,7 +106,7 @@ commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 | press Class.method [INT] | 
 				default: return "unknown command: " + w[0] + "\n";
 			}
 		}
-		catch (Exception e) when (!(e is TargetInvocationException))
+		catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
 		{
 			return "error: " + e.Message + "\n";
 		}
@@ -120,7 +120,13 @@ commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 | press Class.method [INT] | 
 		if (c == null) return "no component " + p[0] + "\n";
 		MethodInfo m = c.GetType().GetMethod(p[1], BindingFlags.Public | BindingFlags.Instance);
 		if (m == null) return "no method " + target + "\n";
-		m.Invoke(c, m.GetParameters().Length == 1 ? new object[] { arg ?? 0 } : new object[0]);
+		try { m.Invoke(c, m.GetParameters().Length == 1 ? new object[] { arg ?? 0 } : new object[0]); }
+		catch (TargetInvocationException e)
+		{
+			// As in Unity, a button's exception is logged and the game goes on.
+			Debug.LogError(target + ": " + e.InnerException);
+			return "error: " + e.InnerException.Message + "\n";
+		}
 		Engine.Step();
 		return "";
 	}
