@@ -22,7 +22,7 @@ public class Host
 	const string Usage =
 @"options: --save DIR  --lang ja|en|zh-CN|zh-TW|ko|sp|id  --platform android|ios|editor
          --server URL (the game-server stand-in; none: offline)  --screen WxH  --seed N  --log
-commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 | press Class.method [INT] | click PATH | hover PATH
+commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 [SECONDS] | press Class.method [INT] | click PATH | hover PATH
           type PATH TEXT | escape | pause | resume | screen | quit";
 
 	static readonly Dictionary<string, SystemLanguage> languages = new Dictionary<string, SystemLanguage>
@@ -89,7 +89,8 @@ commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 | press Class.method [INT] | 
 			{
 				case "run": Engine.Run(F(1)); return "";
 				case "tap": Engine.Tap(new Vector2(F(1), F(2))); return "";
-				case "drag": Engine.Drag(new Vector2(F(1), F(2)), new Vector2(F(3), F(4))); return "";
+				// A drag over SECONDS (ten frames by default); a hold is a drag to the same point.
+				case "drag": Engine.Drag(new Vector2(F(1), F(2)), new Vector2(F(3), F(4)), w.Length > 5 ? Math.Max(1, (int)Math.Round(F(5) / Engine.FrameTime)) : 10); return "";
 				case "press": return Press(w[1], w.Length > 2 ? int.Parse(w[2]) : (int?)null);
 				case "click": Engine.Click(Find(w[1])); return "";
 				case "hover": Engine.Enter(Find(w[1])); return "";
@@ -112,14 +113,52 @@ commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 | press Class.method [INT] | 
 		}
 	}
 
-	/// <summary>A UI button: the public method of a scene component that its inspector entry names.</summary>
+	static Func<Scene, int, GameObject> Window(Func<WindowUIMana, GameObject> f) { return (s, n) => f(s.Get<WindowUIMana>()); }
+	static Func<Scene, int, GameObject> UI(Func<MainGameUI, GameObject> f) { return (s, n) => f(s.Get<MainGameUI>()); }
+	static readonly Func<Scene, int, GameObject> Own = null, Options = Window(w => w.windowOption);
+
+	/// <summary>
+	/// The buttons the scene's inspector wires, by the method each names, with the object the button
+	/// sits on (Own: the component's object). press reaches these and no other method.
+	/// </summary>
+	static readonly Dictionary<string, Func<Scene, int, GameObject>> buttons = new Dictionary<string, Func<Scene, int, GameObject>>
+	{
+		{ "MainGameUI.takarabakoOnButton", UI(u => u.takarabakoObjC.gameObject) },
+		{ "MainGameUI.roguinBounasuOnButton", UI(u => u.roguinBounasButtonC.gameObject) },
+		{ "MainGameUI.onClickHeroButton", Own }, { "MainGameUI.onClickSoldierButton", Own },
+		{ "MainGameUI.onClickTounokakeraButton", UI(u => u.bottomButton3.gameObject) },
+		{ "MainGameUI.onClickShopButton", UI(u => u.bottomButton4.gameObject) },
+		{ "MainGameUI.onClickListClose", UI(u => u.mainList) },
+		{ "WindowUIMana.onTakarabakoWindowCloseButton", Window(w => w.takarabakoWindow) },
+		{ "WindowUIMana.dougaWindowClose", Window(w => w.dougaWindow) }, { "WindowUIMana.dougaShow", Window(w => w.dougaWindow) },
+		{ "WindowUIMana.kakutokuWindowClose", Window(w => w.yesWindowC.gameObject) },
+		{ "WindowUIMana.kuesutoStartWindowClose", Window(w => w.kuesutoStartWindow) },
+		{ "WindowUIMana.messegeWindowClose", Window(w => w.massageWindow) },
+		// The auto-seal entry's options button, on the hero list's row.
+		{ "WindowUIMana.onZitouHuinOption", (s, n) => Engine.Components().OfType<HeroListContent>().Select(c => c.option).FirstOrDefault(o => o.activeInHierarchy) },
+		{ "WindowUIMana.autoHuinOptionClose", Window(w => w.autoHuinOpWindowC.gameObject) },
+		{ "WindowUIMana.optionStart", Own }, { "WindowUIMana.optionBGM", Options }, { "WindowUIMana.optionSE", Options },
+		{ "WindowUIMana.optionRanking", Options }, { "WindowUIMana.optionInfo", Options }, { "WindowUIMana.optionCredit", Options },
+		{ "WindowUIMana.optionOuen", Options }, { "WindowUIMana.optionHoukoku", Options },
+		{ "WindowUIMana.optionOK", Window(w => w.optionBack) },
+		{ "YesNoWindow.onYesFunc", Own }, { "YesNoWindow.onNoFunc", Own },
+		{ "HuguaiHoukokuNet.sousin", (s, n) => s.Get<HuguaiHoukokuNet>().sousinButton.gameObject },
+		{ "Sns.tweet", Own }, { "Sns.facebook", Own }, { "Sns.line", (s, n) => s.Get<Sns>().lineButton }, { "Sns.rebyu", Own },
+		{ "KuesutoMana.openKuestWindow", UI(u => u.kuesutoButtonObj) },
+		{ "TESTintGALBETIA.gameStart", Own },
+		{ "ZikkouSkillManager.onClickSkillButton", (s, n) => s.Get<ZikkouSkillManager>().skillButton[n] },
+		{ "AutoHuinOpWindow.onClickHuinFloor", Own }, { "AutoHuinOpWindow.close", Own },
+	};
+
+	/// <summary>A UI button that the player can see and press now: the method its inspector entry names.</summary>
 	string Press(string target, int? arg)
 	{
-		string[] p = target.Split('.');
-		MonoBehaviour c = Engine.Components().FirstOrDefault(b => b.GetType().Name == p[0]);
-		if (c == null) return "no component " + p[0] + "\n";
-		MethodInfo m = c.GetType().GetMethod(p[1], BindingFlags.Public | BindingFlags.Instance);
-		if (m == null) return "no method " + target + "\n";
+		if (!buttons.TryGetValue(target, out var on)) return "no button " + target + "\n";
+		MonoBehaviour c = Engine.Components().First(b => b.GetType().Name == target.Split('.')[0]);
+		MethodInfo m = c.GetType().GetMethod(target.Split('.')[1]);
+		GameObject button = on == null ? c.gameObject : on(Scene, arg ?? 0);
+		if (button == null || !button.activeInHierarchy) return "not shown: " + target + "\n";
+		if (button.GetComponent<Selectable>() is Selectable s && !s.interactable) return "locked: " + target + "\n";
 		try { m.Invoke(c, m.GetParameters().Length == 1 ? new object[] { arg ?? 0 } : new object[0]); }
 		catch (TargetInvocationException e)
 		{
@@ -151,12 +190,12 @@ commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 | press Class.method [INT] | 
 		return t.gameObject;
 	}
 
-	/// <summary>The texts the screen shows: active Text components with something in them, by path.</summary>
+	/// <summary>The texts the screen shows: enabled Text components on active objects with something in them, by path.</summary>
 	public string Texts()
 	{
 		var sb = new StringBuilder();
 		foreach (Text t in Engine.Components().OfType<Text>())
-			if (t.gameObject.activeInHierarchy && t.text.Trim().Length > 0)
+			if (t.enabled && t.gameObject.activeInHierarchy && t.text.Trim().Length > 0)
 				sb.Append(Path(t.transform)).Append(": ").Append(t.text.Replace("\n", " / ")).Append('\n');
 		return sb.ToString();
 	}

@@ -154,8 +154,17 @@ public class Scene
 		exceptions[(typeof(SkillTounokakeraGraMan), "shopScale")] = c => Enumerable.Repeat(1f, 8).ToArray();
 		exceptions[(typeof(ScreenGALBETIA), "ScreenSetting")] = c => Rect("ScreenSetting", c.gameObject, 800, 1260);
 		exceptions[(typeof(KuesutoMana), "kuestHousyuBlockA")] = c => new KuestHousyuBlock[0];
+		exceptions[(typeof(KuesutoMana), "kuestHousyuBlock")] = c => Value(typeof(KuestHousyuBlock), "kuestHousyuBlock", Get<KuestWindow>().gameObject);
+		foreach (string f in new[] { "kuesutoStartTitle", "kuesutoStartSetumei", "kuesutoStartButton" })
+			exceptions[(typeof(WindowUIMana), f)] = c => Value(typeof(Text), f, ((WindowUIMana)c).kuesutoStartWindow);
+		// The info window's item templates, each in a container of its own that InfoWindow sizes and empties.
+		foreach (string f in new[] { "infoItemObj", "infoItemMiniObj" })
+			exceptions[(typeof(InfoWindow), f)] = c => ((Component)Value(typeof(InfoItem), f, Obj(f + "s", c.gameObject))).gameObject;
+		// Every sound effect plays through SE's source, which the options' SE switch turns off.
+		exceptions[(typeof(WindowUIMana), "se")] = c => Get<SE>().sound;
 		Prefabs();
-		// The window manager and the store first: other fields point at objects they hold.
+		// SE, the window manager and the store first: other fields point at objects they hold.
+		Fill(Get<SE>());
 		Fill(windows);
 		Fill(Get<StoreAndroidFunc>());
 		foreach (Component c in single.Values.ToArray()) Fill(c);

@@ -9,19 +9,21 @@ public class OptionsTests
 	[Fact]
 	public void OptionsShowTheIdsSwitchSoundAndShowPlayStats()
 	{
-		string save = Play.NewSave();
+		string save = Play.Save(10, item: 2);
 		Host h = Play.Start(save);
 		var w = h.Scene.Get<WindowUIMana>();
 		h.Do("press WindowUIMana.optionStart");
 		string screen = h.Do("screen");
 		Assert.Contains("var_id: Ver 1.4.6", screen);
 		Assert.Contains("my_id: ID ", screen);
+		// The sound effects go silent.
 		h.Do("press WindowUIMana.optionSE");
-		Assert.False(w.se.enabled);
+		Assert.False(h.Scene.Get<SE>().sound.enabled);
 		h.Do("press WindowUIMana.optionInfo");
 		h.Do("run 1");
-		Assert.True(w.windowInfo.activeInHierarchy);
-		Assert.Contains("現在", h.Scene.Get<InfoWindow>().windowInfoText.text);
+		screen = h.Do("screen");
+		Assert.Contains("windowInfo/windowInfoText: 現在", screen);
+		Assert.Contains("windowInfo/infoItemObjs/moto(Clone)/lv: 1LV", screen);
 		h.Do("press WindowUIMana.optionOK");
 		Assert.True(w.windowOption.activeInHierarchy);
 		h.Do("press WindowUIMana.optionOK");
@@ -29,7 +31,7 @@ public class OptionsTests
 		h.Do("quit");
 
 		h = Play.Start(save);
-		Assert.False(h.Scene.Get<WindowUIMana>().se.enabled);
+		Assert.False(h.Scene.Get<SE>().sound.enabled);
 		Assert.True(h.Scene.Get<WindowUIMana>().bgm.enabled);
 	}
 

@@ -78,4 +78,46 @@ static class Play
 	{
 		for (int i = 0; i < taps; i++) { h.Do("tap 360 620"); h.Do("run 0.5"); }
 	}
+
+	/// <summary>The hero list's row that shows the entry of that name, scrolling down to it.</summary>
+	public static HeroListContent HeroRow(Host h, string name)
+	{
+		h.Do("press MainGameUI.onClickHeroButton");
+		for (int scroll = 0; scroll < 10; scroll++)
+		{
+			for (int i = 0; i < 7; i++)
+			{
+				var row = Host.Find("game/UI/mainList/heroList/mask/contentView/row(Clone)[" + i + "]");
+				if (row.activeInHierarchy && row.GetComponent<HeroListContent>().textName.text == name) return row.GetComponent<HeroListContent>();
+			}
+			h.Do("hover game/UI/mainList/heroList/canvasBSEnter");
+			h.Do("drag 360 100 360 350");
+			h.Do("run 1");
+		}
+		return null;
+	}
+
+	public static string PathOf(HeroListContent row)
+	{
+		var rows = Host.Find("game/UI/mainList/heroList/mask/contentView").transform.Cast<Transform>().ToList();
+		return "game/UI/mainList/heroList/mask/contentView/row(Clone)[" + rows.IndexOf(row.transform) + "]";
+	}
+
+	/// <summary>A save at best floor 600 that can buy the rebirth (別世界), holding the item given.</summary>
+	public static string RebirthSave(int item)
+	{
+		var skills = Enumerable.Repeat(1, 13).ToArray();
+		skills[0] = 600; skills[11] = 0; skills[12] = 0;
+		string save = Save(600, skills: skills, item: item, coin: 2e13);
+		ES2.Save(new[] { 5, 0, 0, 0, 0, 0, 0, 0 }, "lvMy");
+		return save;
+	}
+
+	/// <summary>The rebirth: 別世界 in the hero list, then Yes in the confirm window.</summary>
+	public static void Rebirth(Host h)
+	{
+		h.Do("click " + PathOf(HeroRow(h, "別世界")) + "/buttonCLVUP");
+		Xunit.Assert.True(h.Scene.Get<YesNoWindow>().gameObject.activeInHierarchy);
+		h.Do("press YesNoWindow.onYesFunc");
+	}
 }

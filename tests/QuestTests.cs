@@ -9,27 +9,30 @@ public class QuestTests
 	[Fact]
 	public void AQuestStartsCountsAndPaysWhenItsTimeIsUp()
 	{
-		// The adventurer's map (item 39) makes quests happen.
-		string save = Play.Save(30, item: 39);
+		// With the adventurer's map (item 39) held, the rebirth's guild brings the first quest.
+		string save = Play.RebirthSave(39);
 		Host h = Play.Start(save);
-
-		h.Do("press KuesutoMana.openKuestWindow");
+		Play.Rebirth(h);
 		h.Do("run 6");
 		var w = h.Scene.Get<WindowUIMana>();
 		Assert.True(w.kuesutoStartWindow.activeInHierarchy);
 		Assert.StartsWith("クエストが発生しました\n10分後", w.kuesutoStartSetumei.text);
 		h.Do("press WindowUIMana.kuesutoStartWindowClose");
+		Assert.DoesNotContain("kuesutoStartSetumei", h.Do("screen"));
+		h.Do("press KuesutoMana.openKuestWindow");
 		h.Do("run 1");
-		Assert.Equal("30", h.Scene.Get<KuestWindow>().numFloorText.text);
-		Assert.Equal("10:0", h.Scene.Get<KuestWindow>().numTimeText.text);
+		string screen = h.Do("screen");
+		Assert.Contains("KuestWindow/numTimeText: 10:0", screen);
+		Assert.Contains("KuestWindow/kuestHousyuBlock(Clone)/Kai: ", screen);
 		h.Do("run 4");
 		h.Do("quit");
 
-		// Eleven minutes later the quest is over: it pays on the next start (offline here; online,
-		// the end comes before the ads have started and AdsMana.aiShow stops it).
+		// Eleven minutes later, the quest having reached floor 30, it is over: it pays on the next
+		// start (offline here; online, the end comes before the ads have started and AdsMana.aiShow
+		// stops it).
 		string file = Path.Combine(save, "kuesutoOn");
 		double[] q = JsonSerializer.Deserialize<double[]>(File.ReadAllText(file));
-		q[4] -= 660; q[5] -= 660;
+		q[4] -= 660; q[5] -= 660; q[7] = 30;
 		File.WriteAllText(file, JsonSerializer.Serialize(q));
 		h = Host.Start("--save", save, "--seed", "7");
 		h.Do("run 3");

@@ -8,7 +8,9 @@ public class SaveLoadTests
 	[Fact]
 	public void QuitSavesAndANewStartRestoresTheRun()
 	{
-		string save = Play.NewSave();
+		// A save past the tutorial (one rebirth): the daily bonus comes 4 s after the start.
+		string save = Play.Save(1);
+		ES2.Save(1, "resetTimes");
 		Host h = Play.Start(save);
 		Play.Summon(h, 40);
 		h.Do("press MainGameUI.onClickSoldierButton");

@@ -18,6 +18,7 @@ public class SealTests
 	{
 		string save = SealedSave();
 		Host h = Play.Start(save);
+		h.Do("press MainGameUI.onClickHeroButton");
 		h.Do("press WindowUIMana.onZitouHuinOption");
 		var window = h.Scene.Get<AutoHuinOpWindow>();
 		Assert.True(window.gameObject.activeInHierarchy);

@@ -9,7 +9,10 @@ public class TutorialTests
 		Host h = Play.Start();
 		var ui = h.Scene.Get<MainGameUI>();
 		Assert.Contains("TutorialManager/objText:  勇者の塔 へようこそ！", h.Do("screen"));
-		Assert.False(ui.bottomButton3.interactable);
+		// The shop stays locked until floor 5, and no method that no button names is pressed.
+		Assert.StartsWith("locked", h.Do("press MainGameUI.onClickShopButton"));
+		Assert.False(ui.shopList.activeInHierarchy);
+		Assert.StartsWith("no button", h.Do("press ShopParameMane.buyCrystal_Success 3"));
 
 		Play.Summon(h, 40);
 		Assert.Contains("objText: 勇者をレベルアップしよう！", h.Do("screen"));
