@@ -181,7 +181,8 @@ public class AdsMana : MonoBehaviour {
 	}
 
 	public void aiShow(){
-		if (si == 1 || notAi) {
+		// nendAi1/nendAi2 are found in startFunc.
+		if (si == 1 || notAi || !startOn) {
 			return;
 		}
 		if (mainC.mainUIC.mainList.activeInHierarchy || mainC.kuestMana.kuestWindowC.gameObject.activeInHierarchy) {
@@ -202,7 +203,7 @@ public class AdsMana : MonoBehaviour {
 
 	}
 	public void aiHide(){
-		if (si == 1 || notAi) {
+		if (si == 1 || notAi || !startOn) {
 			return;
 		}
 

@@ -124,15 +124,16 @@ public class ListHeroContentMane : ExtendsListContentMane
 		}
 	}
 
-	// Levels up one at a time and stops at the first level that cannot be paid or whose condition
-	// fails.
+	// Levels up one at a time and stops at the maximum level, or at the first level that cannot be
+	// paid or whose condition fails.
 	void lvupXX(int listID, int times)
 	{
 		int id = contentID(listID);
 		bool renzoku = false;
 		for (int i = 0; i < times; i++)
 		{
-			if (!parameMane.skillZyouken(parameMane.getSkillParame(id)) || parameMane.heroSkillLVUP(id) == -1)
+			SkillParame sp = parameMane.getSkillParame(id);
+			if ((sp.maxlv != 0 && parameMane.heroSkillLV[id] >= sp.maxlv) || !parameMane.skillZyouken(sp) || parameMane.heroSkillLVUP(id) == -1)
 			{
 				break;
 			}
@@ -186,7 +187,8 @@ public class ListHeroContentMane : ExtendsListContentMane
 	{
 		HeroListContent c = lc[listID];
 		bool mieru = id == 0 || sp.setumei != string.Empty;
-		bool max = sp.maxlv != 0 && sp.lv >= sp.maxlv;
+		// The level itself: ParameMane's cache holds sp at its last entry once the maximum is reached.
+		bool max = sp.maxlv != 0 && parameMane.heroSkillLV[id] >= sp.maxlv;
 		bool kau = mieru && !max && parameMane.skillZyouken(sp) && mainParaMana.coinIsUP(sp.coinNextCost);
 		c.buttonLVUP.interactable = kau;
 		c.buttonLVUP10.interactable = c.buttonLVUP100.interactable = kau && id != betusekaiID;

@@ -660,7 +660,7 @@ public const string currentVar = "1.4.6";
 	public void roguinBounasUpdateLastDay(int day)
 	{
 		// The last claimed day only moves forward, but the claim counter in slot 15 always goes up
-		// by one. If slot 15 is -1, the counter restarts at 0.
+		// by one. A slot 15 of -1 (no claim yet) counts as 0, as getRoguinBounasKyou/Asita read it.
 		int lastDayInt = (int)getPto15 (14);
 		if (day > lastDayInt) {
 			lastDayInt = day;
@@ -668,6 +668,8 @@ public const string currentVar = "1.4.6";
 		}
 
 		lastDayInt = (int)getPto15 (15);
+		if (lastDayInt == -1)
+			lastDayInt = 0;
 		lastDayInt++;
 		setPto15Save (15, lastDayInt);
 	}

@@ -116,7 +116,7 @@ public class ZikkouSkillManager : MonoBehaviour {
 		} else if (n == 2) {
 			mainC.myMana.skillWapuOnFunc (s.i1 * 0.01f);
 		} else {
-			mainC.myMana.skillHeroMutekiOnFunc ((int)s.i1, s.i2);
+			mainC.myMana.skillHeroMutekiOnFunc ((int)s.i1, 1f / s.i2);
 		}
 		zikkouNokori [n] = skillTime;
 	}

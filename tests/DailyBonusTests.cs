@@ -45,16 +45,16 @@ public class DailyBonusTests
 			Assert.StartsWith("not shown", h.Do("press MainGameUI.roguinBounasuOnButton"));
 			h.Do("quit");
 
-			// The claim counter starts once the first claim is recorded, so the second pays 8 too.
+			// The next day pays what the first promised.
 			h = Day(save, 1);
-			Assert.Contains(" クリスタルx8 を獲得しました！", Claim(h));
-			Assert.Equal(16, Crystals(h));
+			Assert.Contains(" クリスタルx10 を獲得しました！", Claim(h));
+			Assert.Equal(18, Crystals(h));
 			h.Do("quit");
 
 			// Started offline, this machine's clock shows the button; the server says today is claimed.
 			h = Day(save, 1, online: false);
 			Assert.Contains("今日のデイリーボーナスは受け取り済みです", Claim(h));
-			Assert.Equal(16, Crystals(h));
+			Assert.Equal(18, Crystals(h));
 		}
 		finally { Play.Server.ClockOffset = 0; }
 	}

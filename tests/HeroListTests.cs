@@ -20,6 +20,17 @@ public class HeroListTests
 		h.Do("click " + Play.PathOf(summon) + "/buttonCLVUP");
 		Assert.Equal(1, h.Scene.Get<ParameMane>().heroSkillLV[1]);
 		Assert.Equal(4000, h.Scene.Get<MainParameMana>().coin);
+
+		// The seal (skill 2) stops at its maximum level, 6: x10 from 5 buys one, then x1 none.
+		h = Play.Start(Play.Save(68, skills: Play.Skills((0, 30), (1, 5), (2, 5)), coin: 1e15));
+		HeroListContent seal = Play.HeroRow(h, "モンスター封印");
+		h.Do("click " + Play.PathOf(seal) + "/buttonCLVUP10");
+		Assert.Equal(6, h.Scene.Get<ParameMane>().heroSkillLV[2]);
+		h.Do("run 1");
+		double coins = h.Scene.Get<MainParameMana>().coin;
+		h.Do("click " + Play.PathOf(seal) + "/buttonCLVUP");
+		Assert.Equal(6, h.Scene.Get<ParameMane>().heroSkillLV[2]);
+		Assert.Equal(coins, h.Scene.Get<MainParameMana>().coin);
 	}
 
 	[Fact]

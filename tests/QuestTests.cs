@@ -27,15 +27,18 @@ public class QuestTests
 		h.Do("run 4");
 		h.Do("quit");
 
-		// Eleven minutes later, the quest having reached floor 30, it is over: it pays on the next
-		// start (offline here; online, the end comes before the ads have started and AdsMana.aiShow
-		// stops it).
+		// Eleven minutes later, the tower climbed to floor 30, it is over: the next start (online,
+		// the end coming before the ads have started) pays it and shows its end window.
 		string file = Path.Combine(save, "kuesutoOn");
 		double[] q = JsonSerializer.Deserialize<double[]>(File.ReadAllText(file));
-		q[4] -= 660; q[5] -= 660; q[7] = 30;
+		q[4] -= 660; q[5] -= 660;
 		File.WriteAllText(file, JsonSerializer.Serialize(q));
-		h = Host.Start("--save", save, "--seed", "7");
-		h.Do("run 3");
+		Application.persistentDataPath = save;
+		int[] floors = ES2.LoadArray<int>("bestFloor");
+		floors[0] = 30;
+		ES2.Save(floors, "bestFloor");
+		h = Play.Start(save);
+		Assert.DoesNotContain("kuestHousyuBlock", h.Do("screen"));
 		w = h.Scene.Get<WindowUIMana>();
 		Assert.True(w.kuesutoStartWindow.activeInHierarchy);
 		Assert.StartsWith("クエストが終了しました", w.kuesutoStartSetumei.text);

@@ -33,4 +33,16 @@ public class SkillTests
 		h.Do("press ZikkouSkillManager.onClickSkillButton 0");
 		Assert.True(Doping(h));
 	}
+
+	[Fact]
+	public void TheUltimateSummonSummonsAtItsRateWhileTheScreenIsHeld()
+	{
+		// Skill 9 at level 1: ten summons a second.
+		Host h = Play.Start(Play.Save(30, skills: Play.Skills((0, 30), (9, 1))));
+		var heroes = h.Scene.Get<MyManager>();
+		h.Do("press ZikkouSkillManager.onClickSkillButton 3");
+		int before = heroes.heroMakeSum;
+		h.Do("drag 360 620 360 620 2");
+		Assert.InRange(heroes.heroMakeSum - before, 18, 21);
+	}
 }
