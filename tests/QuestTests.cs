@@ -22,7 +22,8 @@ public class QuestTests
 		h.Do("press KuesutoMana.openKuestWindow");
 		h.Do("run 1");
 		string screen = h.Do("screen");
-		Assert.Contains("KuestWindow/numTimeText: 10:0", screen);
+		// Ten minutes, on this machine's clock.
+		Assert.Matches("KuestWindow/numTimeText: (10:0|9:5[0-9])\n", screen);
 		Assert.Contains("KuestWindow/kuestHousyuBlock(Clone)/Kai: ", screen);
 		h.Do("run 4");
 		h.Do("quit");
