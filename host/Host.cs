@@ -36,7 +36,7 @@ commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 [SECONDS] | press Class.metho
 	{
 		var h = new Host();
 		Engine.Reset();
-		Prime31.GoogleIABManager.Clear();
+		Prime31.GoogleIAB.Clear();
 		Engine.ServerBase = null;
 		Application.persistentDataPath = System.IO.Path.GetFullPath("save");
 		Application.systemLanguage = SystemLanguage.Japanese;

@@ -1,9 +1,8 @@
 using UnityEngine;
-using System.Collections.Generic;
 using Prime31;
 
 /// <summary>
-/// Listens to the billing plug-in's events and hands them to StoreAndroidFunc.
+/// Listens to the billing plug-in's answers and hands them to StoreAndroidFunc.
 /// </summary>
 public class GoogleIABEventListener : MonoBehaviour {
 
@@ -13,38 +12,20 @@ public class GoogleIABEventListener : MonoBehaviour {
 	public int initLoadOk = 0;
 
 	void OnEnable(){
-		GoogleIABManager.billingSupportedEvent += billingSupportedEvent;
-		GoogleIABManager.queryInventorySucceededEvent += queryInventorySucceededEvent;
-		GoogleIABManager.purchaseSucceededEvent += purchaseSucceededEvent;
-		GoogleIABManager.purchaseFailedEvent += purchaseFailedEvent;
+		GoogleIAB.initLoadOk += billingReady;
+		GoogleIAB.storeLoadSuccess += storeAndroidFunc.storeLoadSuccess;
+		GoogleIAB.buySuccess += storeAndroidFunc.buySuccess;
+		GoogleIAB.buyFailed += storeAndroidFunc.buyFailed;
 	}
 
 	void OnDisable(){
-		GoogleIABManager.billingSupportedEvent -= billingSupportedEvent;
-		GoogleIABManager.queryInventorySucceededEvent -= queryInventorySucceededEvent;
-		GoogleIABManager.purchaseSucceededEvent -= purchaseSucceededEvent;
-		GoogleIABManager.purchaseFailedEvent -= purchaseFailedEvent;
+		GoogleIAB.initLoadOk -= billingReady;
+		GoogleIAB.storeLoadSuccess -= storeAndroidFunc.storeLoadSuccess;
+		GoogleIAB.buySuccess -= storeAndroidFunc.buySuccess;
+		GoogleIAB.buyFailed -= storeAndroidFunc.buyFailed;
 	}
 
-	void billingSupportedEvent(){
+	void billingReady(){
 		initLoadOk = 1;
-	}
-
-	void queryInventorySucceededEvent(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus){
-		string[] cost = new string[skus.Count];
-		string[] id = new string[skus.Count];
-		for (int i = 0; i < skus.Count; i++) {
-			cost [i] = skus [i].price;
-			id [i] = skus [i].productId;
-		}
-		storeAndroidFunc.storeLoadSuccess (cost, id);
-	}
-
-	void purchaseSucceededEvent(GooglePurchase p){
-		storeAndroidFunc.buySuccess (p.productId, p.orderId, p.packageName, p.productId, p.signature, p.originalJson);
-	}
-
-	void purchaseFailedEvent(string error, int response){
-		storeAndroidFunc.buyFailed (response);
 	}
 }

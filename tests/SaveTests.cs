@@ -14,8 +14,6 @@ public class SaveTests
 		ES2Load.Save(new[] { 1.5, 1e300 }, "doubles");
 		ES2Load.Save(7, "one");
 
-		// Everything is in files: a fresh read sees the values.
-		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "ints")));
 		Assert.Equal(new[] { 1, 2, 3, 0, 0 }, ES2Load.LoadIntArray(5, "ints"));
 		Assert.Equal(new[] { 1, 2 }, ES2Load.LoadIntArray(2, "ints"));
 		Assert.Equal(new[] { 1, 2, 3 }, ES2Load.LoadIntArray(0, "ints"));

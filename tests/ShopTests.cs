@@ -51,6 +51,7 @@ public class ShopTests
 		BuyPack(h);
 		Assert.Equal(0, items.getItemLv(46));
 		Assert.False(h.Scene.Get<StoreAndroidFunc>().loading);
+		Assert.False(h.Scene.Get<StoreAndroidFunc>().loadBack.activeSelf);
 
 		// Paid and accepted by the server's check.
 		GoogleIAB.MarkNextPurchasePaid();

@@ -1,5 +1,5 @@
-// Plain stand-ins for the ad services: Unity Ads (UnityEngine.Advertisements), Adfurikun, Nend
-// (NendUnityPlugin.AD) and Google Mobile Ads (GoogleMobileAds.Api). No ad is shown: a video "plays"
+// Plain stand-ins for the ad services: Unity Ads (UnityEngine.Advertisements), Adfurikun and Nend
+// (NendUnityPlugin.AD); Google Mobile Ads is GoogleAdsScript.cs. No ad is shown: a video "plays"
 // at once and reports through the game's own callback as the service would; banners, icons and
 // interstitials log what they are asked.
 using System;
@@ -80,32 +80,13 @@ namespace NendUnityPlugin.AD
 	}
 }
 
+// GoogleMobileAds.Api (AdsMana) and ActiveUtils (ListSoldierContentMane): the game imports the
+// namespaces and uses nothing of them; a namespace exists in a compiled library only through a type.
 namespace GoogleMobileAds.Api
 {
-	public enum AdPosition { Bottom, Top }
-
-	public class AdRequest { }
-
-	public class BannerView
-	{
-		readonly string unitId;
-		public BannerView(string adUnitId, AdPosition position) { unitId = adUnitId; }
-		public void LoadAd(AdRequest request) { Debug.Log("[Google Ads] banner loaded " + unitId); }
-	}
-
-	public class InterstitialAd
-	{
-		readonly string unitId;
-		bool loaded;
-		public InterstitialAd(string adUnitId) { unitId = adUnitId; }
-		public void LoadAd(AdRequest request) { loaded = true; Debug.Log("[Google Ads] interstitial loaded " + unitId); }
-		public bool IsLoaded() { return loaded; }
-		public void Show() { Debug.Log("[Google Ads] interstitial shown " + unitId); }
-	}
+	public static class NamespaceMarker { }
 }
 
-// ActiveUtils: the game imports the namespace and uses nothing of it; a namespace exists in a
-// compiled library only through a type.
 namespace ActiveUtils
 {
 	public static class NamespaceMarker { }

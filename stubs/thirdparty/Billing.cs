@@ -1,72 +1,58 @@
-// Plain stand-in for the Prime31 Google Play billing plug-in. It answers as a store where nothing is
-// paid: every purchase reports failure, unless a test's own call to MarkNextPurchasePaid says the
-// next one is paid; no setting or start can do that. Events are raised at once, as the plug-in
-// raises them from the store's replies.
+// Plain stand-in for the Google Play billing plug-in (namespace Prime31), written from the game's
+// calls: GoogleIAB.init, queryInventory, purchaseProduct and consumeProduct. It answers as a store
+// where nothing is paid: every purchase fails, unless a test's own call to MarkNextPurchasePaid says
+// the next one is paid; no setting can, and a new start (Clear) drops the mark. The answers come on
+// the next frame, as a store's replies do, to the game's listener (GoogleIABEventListener) through
+// events named for what StoreAndroidFunc receives.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
+using UnityStandIn;
 
 namespace Prime31
 {
-	public class GooglePurchase
-	{
-		public string orderId, packageName, productId, signature, originalJson;
-	}
-
-	public class GoogleSkuInfo
-	{
-		public string productId, price;
-	}
-
-	public static class GoogleIABManager
-	{
-		public static event Action billingSupportedEvent;
-		public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
-		public static event Action<GooglePurchase> purchaseSucceededEvent;
-		public static event Action<string, int> purchaseFailedEvent;
-
-		internal static void Supported() { billingSupportedEvent?.Invoke(); }
-		internal static void Inventory(List<GoogleSkuInfo> skus) { queryInventorySucceededEvent?.Invoke(new List<GooglePurchase>(), skus); }
-		internal static void Purchased(GooglePurchase p) { purchaseSucceededEvent?.Invoke(p); }
-		internal static void Failed(string message, int response) { purchaseFailedEvent?.Invoke(message, response); }
-		/// <summary>Drops the listeners of an earlier start in the same process.</summary>
-		public static void Clear() { billingSupportedEvent = null; queryInventorySucceededEvent = null; purchaseSucceededEvent = null; purchaseFailedEvent = null; }
-	}
-
 	public static class GoogleIAB
 	{
+		public static event Action initLoadOk;
+		/// <summary>Prices and product ids.</summary>
+		public static event Action<string[], string[]> storeLoadSuccess;
+		/// <summary>Product, order id, package name, product id, signature, signature data.</summary>
+		public static event Action<string, string, string, string, string, string> buySuccess;
+		public static event Action<int> buyFailed;
+
 		static bool nextPaid;
 		static int orders;
 
 		/// <summary>For a test only: the next purchase is reported as paid.</summary>
 		public static void MarkNextPurchasePaid() { nextPaid = true; }
 
+		/// <summary>A new start: the mark and the listeners of the earlier start are gone.</summary>
+		public static void Clear()
+		{
+			nextPaid = false;
+			initLoadOk = null; storeLoadSuccess = null; buySuccess = null; buyFailed = null;
+		}
+
 		public static void init(string publicKey)
 		{
 			Debug.Log("[billing] init");
-			GoogleIABManager.Supported();
+			Engine.Later(() => initLoadOk?.Invoke());
 		}
 
 		/// <summary>The stand-in knows no prices: each product is listed with the price "-".</summary>
 		public static void queryInventory(string[] skus)
 		{
-			var list = new List<GoogleSkuInfo>();
-			foreach (string s in skus) list.Add(new GoogleSkuInfo { productId = s, price = "-" });
-			GoogleIABManager.Inventory(list);
+			string[] ids = (string[])skus.Clone();
+			Engine.Later(() => storeLoadSuccess?.Invoke(Array.ConvertAll(ids, id => "-"), ids));
 		}
 
 		public static void purchaseProduct(string sku)
 		{
 			Debug.Log("[billing] purchase " + sku);
-			if (!nextPaid)
-			{
-				// 1: the user cancelled; nothing was paid.
-				GoogleIABManager.Failed("not paid", 1);
-				return;
-			}
+			bool paid = nextPaid;
 			nextPaid = false;
-			orders++;
-			GoogleIABManager.Purchased(new GooglePurchase { orderId = "order" + orders, packageName = "stand-in", productId = sku, signature = "", originalJson = "{}" });
+			string order = "order" + ++orders;
+			// Unpaid is a plain failure: any answer but 7, the one StoreAndroidFunc.buyFailed singles out.
+			Engine.Later(() => { if (paid) buySuccess?.Invoke(sku, order, "stand-in", sku, "", "{}"); else buyFailed?.Invoke(1); });
 		}
 
 		public static void consumeProduct(string sku) { Debug.Log("[billing] consume " + sku); }
