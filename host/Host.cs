@@ -154,10 +154,10 @@ commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 [SECONDS] | press Class.metho
 	string Press(string target, int? arg)
 	{
 		if (!buttons.TryGetValue(target, out var on)) return "no button " + target + "\n";
-		MonoBehaviour c = Engine.Components().First(b => b.GetType().Name == target.Split('.')[0]);
-		MethodInfo m = c.GetType().GetMethod(target.Split('.')[1]);
-		GameObject button = on == null ? c.gameObject : on(Scene, arg ?? 0);
+		MonoBehaviour c = Engine.Components().FirstOrDefault(b => b.GetType().Name == target.Split('.')[0]);
+		GameObject button = c == null ? null : on == null ? c.gameObject : on(Scene, arg ?? 0);
 		if (button == null || !button.activeInHierarchy) return "not shown: " + target + "\n";
+		MethodInfo m = c.GetType().GetMethod(target.Split('.')[1]);
 		if (button.GetComponent<Selectable>() is Selectable s && !s.interactable) return "locked: " + target + "\n";
 		try { m.Invoke(c, m.GetParameters().Length == 1 ? new object[] { arg ?? 0 } : new object[0]); }
 		catch (TargetInvocationException e)
