@@ -154,10 +154,11 @@ commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 [SECONDS] | press Class.metho
 	string Press(string target, int? arg)
 	{
 		if (!buttons.TryGetValue(target, out var on)) return "no button " + target + "\n";
-		MonoBehaviour c = Engine.Components().FirstOrDefault(b => b.GetType().Name == target.Split('.')[0]);
+		string[] p = target.Split('.');
+		MonoBehaviour c = Engine.Components().FirstOrDefault(b => b.GetType().Name == p[0]);
 		GameObject button = c == null ? null : on == null ? c.gameObject : on(Scene, arg ?? 0);
 		if (button == null || !button.activeInHierarchy) return "not shown: " + target + "\n";
-		MethodInfo m = c.GetType().GetMethod(target.Split('.')[1]);
+		MethodInfo m = c.GetType().GetMethod(p[1]);
 		if (button.GetComponent<Selectable>() is Selectable s && !s.interactable) return "locked: " + target + "\n";
 		try { m.Invoke(c, m.GetParameters().Length == 1 ? new object[] { arg ?? 0 } : new object[0]); }
 		catch (TargetInvocationException e)
