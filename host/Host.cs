@@ -145,6 +145,7 @@ commands: run SECONDS | tap X Y | drag X1 Y1 X2 Y2 [SECONDS] | press Class.metho
 		{ "HuguaiHoukokuNet.sousin", (s, n) => s.Get<HuguaiHoukokuNet>().sousinButton.gameObject },
 		{ "Sns.tweet", Own }, { "Sns.facebook", Own }, { "Sns.line", (s, n) => s.Get<Sns>().lineButton }, { "Sns.rebyu", Own },
 		{ "KuesutoMana.openKuestWindow", UI(u => u.kuesutoButtonObj) },
+		{ "KuesutoMana.closeKuestWindow", (s, n) => s.Get<KuesutoMana>().kuestWindowC.gameObject },
 		{ "TESTintGALBETIA.gameStart", Own },
 		{ "ZikkouSkillManager.onClickSkillButton", (s, n) => s.Get<ZikkouSkillManager>().skillButton[n] },
 		{ "AutoHuinOpWindow.onClickHuinFloor", Own }, { "AutoHuinOpWindow.close", Own },

@@ -162,6 +162,8 @@ public class Scene
 			exceptions[(typeof(InfoWindow), f)] = c => ((Component)Value(typeof(InfoItem), f, Obj(f + "s", c.gameObject))).gameObject;
 		// Every sound effect plays through SE's source, which the options' SE switch turns off.
 		exceptions[(typeof(WindowUIMana), "se")] = c => Get<SE>().sound;
+		// The LINE button is there from the start; Sns removes it outside Japanese.
+		exceptions[(typeof(Sns), "lineButton")] = c => Obj("lineButton", c.gameObject);
 		Prefabs();
 		// SE, the window manager and the store first: other fields point at objects they hold.
 		Fill(Get<SE>());

@@ -187,7 +187,6 @@ public class ListHeroContentMane : ExtendsListContentMane
 	{
 		HeroListContent c = lc[listID];
 		bool mieru = id == 0 || sp.setumei != string.Empty;
-		// The level itself: ParameMane's cache holds sp at its last entry once the maximum is reached.
 		bool max = sp.maxlv != 0 && parameMane.heroSkillLV[id] >= sp.maxlv;
 		bool kau = mieru && !max && parameMane.skillZyouken(sp) && mainParaMana.coinIsUP(sp.coinNextCost);
 		c.buttonLVUP.interactable = kau;

@@ -516,16 +516,16 @@ public class ParameMane : MonoBehaviour {
         if (!kyouseiUp) {
             if (lvSkillParame[contenID] != null) {
                 SkillParame l = lvSkillParame[contenID];
-                // A cached entry is reused when its level matches, or when the skill has a max
-                // level and the requested level is at or past it, so levels beyond the cap keep
-                // returning the capped entry.
-                if (l.lv == lv || (l.maxlv != 0 && l.maxlv <= lv)) {
+                // A cached entry is reused when its level matches, or when it is itself at the
+                // skill's max level and the requested level is at or past it, so levels beyond the
+                // cap keep returning the capped entry.
+                if (l.lv == lv || (l.maxlv != 0 && l.maxlv <= lv && l.maxlv <= l.lv)) {
                     return l;
                 }
             }
             if (lvNextSkillParame[contenID] != null) {
                 SkillParame l = lvNextSkillParame[contenID];
-                if (l.lv == lv || (l.maxlv != 0 && l.maxlv <= lv)) {
+                if (l.lv == lv || (l.maxlv != 0 && l.maxlv <= lv && l.maxlv <= l.lv)) {
                     return l;
                 }
             }

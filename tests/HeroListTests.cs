@@ -27,6 +27,8 @@ public class HeroListTests
 		h.Do("click " + Play.PathOf(seal) + "/buttonCLVUP10");
 		Assert.Equal(6, h.Scene.Get<ParameMane>().heroSkillLV[2]);
 		h.Do("run 1");
+		Assert.Equal("60", h.Scene.Get<MainGameUI>().HuinTimes.text);
+		Assert.Equal("LV 6", seal.textLV.text);
 		double coins = h.Scene.Get<MainParameMana>().coin;
 		h.Do("click " + Play.PathOf(seal) + "/buttonCLVUP");
 		Assert.Equal(6, h.Scene.Get<ParameMane>().heroSkillLV[2]);

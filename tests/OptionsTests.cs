@@ -83,6 +83,12 @@ public class OptionsTests
 		h.Do("pause");
 		h.Do("resume");
 		Assert.Equal(new[] { 0, 1, 0, 0 }, JsonSerializer.Deserialize<int[]>(File.ReadAllText(Path.Combine(save, "snsTimes"))));
+		// LINE, shown in Japanese.
+		h.Do("press Sns.line");
+		Assert.StartsWith("line://msg/text/", Application.openedURL);
+		h.Do("pause");
+		h.Do("resume");
+		Assert.Equal(new[] { 0, 1, 1, 0 }, JsonSerializer.Deserialize<int[]>(File.ReadAllText(Path.Combine(save, "snsTimes"))));
 
 		// The Twitter app link falls back to the web page when the game is still there 3 s later.
 		h.Do("press Sns.tweet");

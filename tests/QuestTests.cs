@@ -25,6 +25,8 @@ public class QuestTests
 		// Ten minutes, on this machine's clock.
 		Assert.Matches("KuestWindow/numTimeText: (10:0|9:5[0-9])\n", screen);
 		Assert.Contains("KuestWindow/kuestHousyuBlock(Clone)/Kai: ", screen);
+		h.Do("press KuesutoMana.closeKuestWindow");
+		Assert.DoesNotContain("KuestWindow/", h.Do("screen"));
 		h.Do("run 4");
 		h.Do("quit");
 
