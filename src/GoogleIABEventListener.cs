@@ -12,20 +12,20 @@ public class GoogleIABEventListener : MonoBehaviour {
 	public int initLoadOk = 0;
 
 	void OnEnable(){
-		GoogleIAB.initLoadOk += billingReady;
+		GoogleIAB.initLoadOk += billingSupportedEvent;
 		GoogleIAB.storeLoadSuccess += storeAndroidFunc.storeLoadSuccess;
 		GoogleIAB.buySuccess += storeAndroidFunc.buySuccess;
 		GoogleIAB.buyFailed += storeAndroidFunc.buyFailed;
 	}
 
 	void OnDisable(){
-		GoogleIAB.initLoadOk -= billingReady;
+		GoogleIAB.initLoadOk -= billingSupportedEvent;
 		GoogleIAB.storeLoadSuccess -= storeAndroidFunc.storeLoadSuccess;
 		GoogleIAB.buySuccess -= storeAndroidFunc.buySuccess;
 		GoogleIAB.buyFailed -= storeAndroidFunc.buyFailed;
 	}
 
-	void billingReady(){
+	void billingSupportedEvent(){
 		initLoadOk = 1;
 	}
 }

@@ -133,7 +133,7 @@ public class ListHeroContentMane : ExtendsListContentMane
 		for (int i = 0; i < times; i++)
 		{
 			SkillParame sp = parameMane.getSkillParame(id);
-			if ((sp.maxlv != 0 && parameMane.heroSkillLV[id] >= sp.maxlv) || !parameMane.skillZyouken(sp) || parameMane.heroSkillLVUP(id) == -1)
+			if ((sp.maxlv != 0 && sp.lv >= sp.maxlv) || !parameMane.skillZyouken(sp) || parameMane.heroSkillLVUP(id) == -1)
 			{
 				break;
 			}
@@ -187,7 +187,7 @@ public class ListHeroContentMane : ExtendsListContentMane
 	{
 		HeroListContent c = lc[listID];
 		bool mieru = id == 0 || sp.setumei != string.Empty;
-		bool max = sp.maxlv != 0 && parameMane.heroSkillLV[id] >= sp.maxlv;
+		bool max = sp.maxlv != 0 && sp.lv >= sp.maxlv;
 		bool kau = mieru && !max && parameMane.skillZyouken(sp) && mainParaMana.coinIsUP(sp.coinNextCost);
 		c.buttonLVUP.interactable = kau;
 		c.buttonLVUP10.interactable = c.buttonLVUP100.interactable = kau && id != betusekaiID;

@@ -5,7 +5,6 @@ public class SoldierListTests
 {
 	const string Rows = "game/UI/mainList/soldierList/mask/contentView/row(Clone)";
 
-
 	static int CountSoldiers()
 	{
 		int n = 0;
