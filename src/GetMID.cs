@@ -48,7 +48,7 @@ public class GetMID : MonoBehaviour {
 				string[] keyValue;
 				//keyとvalueを=で分ける
 				keyValue = words [i].Split ('=');
-				data [keyValue [0]] = keyValue [1];
+				if (keyValue.Length > 1) data [keyValue [0]] = keyValue [1];
 			}
 
 			if(data.ContainsKey ("\uFEFFMID")){

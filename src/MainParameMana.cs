@@ -392,6 +392,8 @@ public const string currentVar = "1.4.6";
 			MIDNotGet_ReGetTime += Time.deltaTime;
 			if (MIDNotGet_ReGetTime > 15)
 			{
+				// A request that got no answer, or a -2 that a save of all slots kept, is sent again.
+				if (getPto15 (2) == -2) setPto15notSave (2, -1);
 				getMID ();
 				MIDNotGet_ReGetTime = 0;
 			}
@@ -447,7 +449,8 @@ public const string currentVar = "1.4.6";
 	{
 		double mid = getPto15 (2);
 		// -1 means never requested. It is set to -2 in memory before the async request starts, so
-		// later calls do not send another request; the callback stores the real ID.
+		// later calls do not send another request until the 15-second retry in Update sets it back
+		// to -1; the callback stores the real ID.
 		if (mid == -1) {
 			mid = -2;
 			setPto15notSave (2, mid);

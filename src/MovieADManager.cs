@@ -59,10 +59,25 @@ public class MovieADManager : MonoBehaviour {
 	void Update () {
 
 		getReadyTime+=Time.deltaTime;
-	if(showFieldOn){
+	if(showFieldOn && initOk){
 			showFieldRetryTime += Time.deltaTime;
 			if(showFieldRetryTime > showFieldRetryTimeMax){
 				showField2();
+			}
+		}
+
+		if(gamenMukiyouMoveiSeikouTimes>=0){
+
+			gamenMukiyouMoveiSeikouTimes-=Time.deltaTime;
+			if(gamenMukiyouMoveiSeikouTimes<0){
+				gamenMukiyouMoveiSeikouTimes = -1;
+				if(Screen.orientation != ScreenOrientation.Portrait){
+					Screen.orientation = ScreenOrientation.Portrait;
+				}
+	
+				if(Screen.orientation != ScreenOrientation.Portrait){
+					gamenMukiyouMoveiSeikouTimes=1;
+				}
 			}
 		}
 
@@ -88,20 +103,6 @@ public class MovieADManager : MonoBehaviour {
 
 
 
-		if(gamenMukiyouMoveiSeikouTimes>=0){
-
-			gamenMukiyouMoveiSeikouTimes-=Time.deltaTime;
-			if(gamenMukiyouMoveiSeikouTimes<0){
-				gamenMukiyouMoveiSeikouTimes = -1;
-				if(Screen.orientation != ScreenOrientation.Portrait){
-					Screen.orientation = ScreenOrientation.Portrait;
-				}
-	
-				if(Screen.orientation != ScreenOrientation.Portrait){
-					gamenMukiyouMoveiSeikouTimes=1;
-				}
-			}
-		}
 
 	}
 

@@ -37,7 +37,7 @@ public class SarberInfo : MonoBehaviour {
 			int im = allKeyValue.Length,i = 0;
 			while (i < im) {
 				string[] KeyValue = allKeyValue [i].Split (new char[]{ '=' }); // 値と変数名を分ける
-				data [KeyValue [0]] = KeyValue [1];
+				if (KeyValue.Length > 1) data [KeyValue [0]] = KeyValue [1];
 				i++;
 			}
 			int si = int.Parse(data["si"]);

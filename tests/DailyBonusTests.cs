@@ -58,4 +58,19 @@ public class DailyBonusTests
 		}
 		finally { Play.Server.ClockOffset = 0; }
 	}
+
+	[Fact]
+	public void AServerWithNoClockLeavesTheBonusToThisMachinesClockAndTheClaimRefused()
+	{
+		string save = Play.Save(1);
+		ES2.Save(1, "resetTimes");
+		Play.Server.NoClock = true;
+		try
+		{
+			Host h = Day(save, 0);
+			Assert.Contains("インターネットに接続すると", Claim(h));
+			Assert.Equal(0, Crystals(h));
+		}
+		finally { Play.Server.NoClock = false; }
+	}
 }

@@ -32,4 +32,18 @@ public class ServerTests
 		h.Do("run 6");
 		Assert.Contains(server.Received.Skip(before).ToArray(), r => r["endpoint"] == "CrystalInfoMID.php" && r["s_useTimes"] == "10");
 	}
+
+	[Fact]
+	public void AMidRequestThatASaveLeftUnansweredIsSentAgain()
+	{
+		// The save holds -2 for the MID: its request had been sent and got no answer.
+		string save = Play.Save(5);
+		var slots = Enumerable.Repeat(-1.0, 20).ToArray();
+		slots[2] = -2;
+		ES2.Save(slots, "pto");
+		Host h = Play.Start(save);
+		h.Do("run 15");
+		double id = h.Scene.Get<MainParameMana>().getID();
+		Assert.Equal(Play.Server.Mids[id.ToString()], h.Scene.Get<MainParameMana>().getMID());
+	}
 }

@@ -25,6 +25,8 @@ public class GameServer
 	};
 	/// <summary>Added to the clock, in seconds, for GetTIME.php and Info.php's time.</summary>
 	public double ClockOffset;
+	/// <summary>When true GetTIME.php answers with an empty body, as a server whose clock is not in use.</summary>
+	public bool NoClock;
 	/// <summary>When false every purchase check answers refused.</summary>
 	public bool AcceptPurchases = true;
 
@@ -87,7 +89,7 @@ public class GameServer
 				if (!Mids.TryGetValue(id, out long mid)) Mids[id] = mid = Mids.Count + 1;
 				return Bom + "MID=" + mid;
 			case "GetTIME.php":
-				return Bom + "time=" + Now();
+				return NoClock ? "" : Bom + "time=" + Now();
 			case "BuyCheckMID_android.php":
 			case "BuyCheckMID_ios.php":
 				// A receipt is good once: a repeated order is refused.
@@ -146,7 +148,7 @@ public class GameServer
 	{
 		int port = 8080;
 		string data = "server-data";
-		bool accept = true;
+		bool accept = true, noClock = false;
 		var info = new List<string>();
 		for (int i = 0; i < args.Length; i++)
 		{
@@ -154,9 +156,10 @@ public class GameServer
 			else if (args[i] == "--data") data = args[++i];
 			else if (args[i] == "--info") info.Add(args[++i]);
 			else if (args[i] == "--refuse-purchases") accept = false;
-			else { Console.Error.WriteLine("options: --port N --data DIR --info KEY=VALUE (Info.php reply field, repeatable) --refuse-purchases"); Environment.Exit(2); }
+			else if (args[i] == "--no-clock") noClock = true;
+			else { Console.Error.WriteLine("options: --port N --data DIR --info KEY=VALUE (Info.php reply field, repeatable) --refuse-purchases --no-clock"); Environment.Exit(2); }
 		}
-		var s = new GameServer(port, data) { AcceptPurchases = accept };
+		var s = new GameServer(port, data) { AcceptPurchases = accept, NoClock = noClock };
 		foreach (string kv in info) s.Info[kv.Split('=')[0]] = kv.Substring(kv.IndexOf('=') + 1);
 		s.Start();
 		Console.WriteLine("game-server stand-in on http://127.0.0.1:" + port + "/ (data in " + Path.GetFullPath(data) + ")");
