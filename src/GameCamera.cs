@@ -186,7 +186,7 @@ public class GameCamera : MonoBehaviour {
 
 		Vector3 animeSP = startAnime.transform.position;
 		animeSP.x = transform.position.x - 400f;
-		animeSP.y = 800f;
+		animeSP.y = transform.position.y + 800f;
 		startAnime.transform.position = animeSP;
 
 		Vector3 girudo = transform.position;
@@ -575,11 +575,11 @@ public class GameCamera : MonoBehaviour {
 			posi2.y -= dy2;
 			transform.position = posi2;
 			float m = Time.deltaTime;
-			if(m > 1f){
-				m = 1;
+			if(m > 0.25f){
+				m = 0.25f;
 			}
-			// Without a drag the speed keeps decaying, by 4 x delta a frame. Frames longer than 1
-			// s stop it fully.
+			// Without a drag the speed keeps decaying, by 4 x delta a frame. Frames of 0.25 s or
+			// longer stop it fully.
 			dy2 -= dy2 * 4f * m;
 		}
 

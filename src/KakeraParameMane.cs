@@ -566,8 +566,7 @@ public class KakeraParameMane : MonoBehaviour {
                 int plus3 = 0;
                 if (pppvLv >= 10) {
                     plus3 = itemCheck + pppvLv * 8;
-                }
-                if (pppvLv >= 5) {
+                } else if (pppvLv >= 5) {
                     plus3 = 60 + (pppvLv - 5) * 8;
                 }
                 if (floor < 180 + pppvLv * 36 + plus3) {

@@ -184,8 +184,7 @@ public class KuesutoMana : MonoBehaviour {
 			segafloor=kuesutoBestFloor;
 		}
 		// Advances from the last reached milestone rather than from 0; the -1 start is clamped to
-		// 0. The list holds 50 entries, so a floor beyond the last milestone would run past the
-		// end.
+		// 0. The list holds 50 entries; rows past the last milestone are hidden below.
 		for (int n=getFloorListID;n<max;n++) {
 			if(n<0){n=0;}
 			if(segafloor>=kuriaLine[n]){
@@ -203,10 +202,11 @@ public class KuesutoMana : MonoBehaviour {
 		if (growON == 1) {
 						max=kuestHousyuBlockA.Length;
 						for (int n=0;n<max;n++) {
-								// Shows the next five milestones after the reached one, so
-								// getFloorListID must stay at most 44 for listID to stay within
-								// 50.
+								// Shows the next five milestones after the reached one; a row
+								// past the 50th is hidden.
 								int listID=getFloorListID+n+1;
+								kuestHousyuBlockA [n].gameObject.SetActive (listID<kuriaLine.Length);
+								if(listID>=kuriaLine.Length){continue;}
 								kuestHousyuBlockA [n].Kai.text = L.g("[0]階").Replace ("[0]", kuriaLine[listID]+"");
 								string housyuText = "";
 								if (housyuKurisutaru [listID] != 0) {
@@ -350,7 +350,7 @@ public class KuesutoMana : MonoBehaviour {
 		// This is integer division, so kansuu4 only steps at multiples of 170.
 		float kansuu4 = (1+kuesutoBestFloorSum)/170;
 		kansuu4 += Random.Range (-0.25f,0.25f);
-		int bairitu10_4 = (int)(kansuu3*10);
+		int bairitu10_4 = (int)(kansuu4*10);
 		if(bairitu10_4<0){bairitu10_4=1;}
 		
 		
@@ -554,6 +554,8 @@ public class KuesutoMana : MonoBehaviour {
 		GameObject ins = kuestHousyuBlock.gameObject;
 		ins.SetActive (false);
 		Vector3 gofirsttpos = ins.transform.localPosition;
+		// The rows of an earlier quest are replaced.
+		foreach (KuestHousyuBlock old in kuestHousyuBlockA) {Destroy (old.gameObject);}
 		kuestHousyuBlockA = new KuestHousyuBlock[5];
 		for (int n=0; n<5; n++) {
 			GameObject kumo = Instantiate (ins, Vector3.zero, Quaternion.identity) as GameObject;

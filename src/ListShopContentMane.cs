@@ -371,9 +371,9 @@ public class ListShopContentMane : ExtendsListContentMane
 		{
 			int ii = uiScrollC.getContentIDFromListID(i);
 
-			// Only crystal rows change after a crystal purchase, so the other rows are not
-			// rebuilt.
-			if (ii <= 2)
+			// Only rows priced in crystals (all but row 3) change after a crystal purchase, so
+			// row 3 is not rebuilt.
+			if (ii != 3)
 			{
 				var d = shopParameMane.getData(ii);
 

@@ -500,8 +500,8 @@ public class MainGameUI : MonoBehaviour {
         bool tf = !shopList.activeInHierarchy;
         mainList.SetActive(tf);
         shopList.SetActive(tf);
-        // The crystal background shows only with the shop; every other list hides it.
-        crystalBack.SetActive(true);
+        // The crystal background shows only with the shop; every other list and a close hide it.
+        crystalBack.SetActive(tf);
         if (!tf)
         {
             onListClose();
@@ -519,6 +519,7 @@ public class MainGameUI : MonoBehaviour {
         kakeraList.SetActive(false);
         shopList.SetActive(false);
         mainList.SetActive(false);
+        crystalBack.SetActive(false);
         onListClose();
         SE.ok();
     }

@@ -227,8 +227,6 @@ public class My : MonoBehaviour
 
 		base.transform.localScale = localScale;
 
-		setSpeed();
-
 		// setData fully resets motion, death and boost state, so an object taken from the pool
 		// starts fresh.
 		jmpTime = VecD.x = VecD.y = 0;
@@ -240,6 +238,7 @@ public class My : MonoBehaviour
 		spriteROn = spriteRenderer.enabled = true;//見た目
 		skillDopingSpeedBairitu = 1;
 		skillDoping = false;
+		setSpeed();
 
 		animeTime = 0;
 		animeMode = 0;
@@ -493,6 +492,7 @@ public class My : MonoBehaviour
 	{
 		skillDopingSpeedBairitu = 1;
 		skillDoping = false;
+		setSpeed();
 		Color color = spriteRenderer.color;
 		color.r = 1f;
 		spriteRenderer.color = color;

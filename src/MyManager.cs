@@ -240,6 +240,7 @@ public class MyManager : MonoBehaviour {
 		heroTimes = 0;
 		
 		timeMy = new float[mySyuTimesMax];
+		myTimes = new int[mySyuTimesMax];
 		
 		listSoldierContentManeC.myTimeUpdate(timeMy,myTimeMax);
 		
@@ -415,10 +416,9 @@ print("skillWapuOnFunc");
 		}
 
 		if(id>=0){
-			// Each soldier type is capped at 150 live units; the count rises before the floor
-			// checks, so a rejected spawn still counts.
+			// Each soldier type is capped at 150 live units; the count rises only once a unit is
+			// spawned, so a rejected spawn does not count.
 			if(myTimes[id] >= 150)return;
-			myTimes[id]++;
 		}
 		
 		if(floorNumm < 0 )return;
@@ -441,6 +441,7 @@ print("skillWapuOnFunc");
 			}
 		}
 		if(my == null)return;
+		if(id>=0)myTimes[id]++;
 		my.transform.parent = myObjLayer.transform;
 		my.setData(mPos, floorNumm, tLvMyParame[id], false, false, false);
 		
@@ -490,10 +491,6 @@ print("skillWapuOnFunc");
 			return;
 		}
 		
-		// The total rises before the later early returns, so it also counts touches that spawn no
-		// hero.
-		heroMakeSum++;
-		
 		if(hp == 0){
 			// Fresh heroes can't go above the active range, though floor 0 is always allowed.
 			if(enemyFloorManager.activeFloorMax - 1 < floorNumm && floorNumm >= 1)return;
@@ -536,6 +533,8 @@ print("skillWapuOnFunc");
 		}
 		else
 		{
+			// The total counts fresh summons only, not restores or touches that spawn no hero.
+			heroMakeSum++;
 			if(se)seC.syoukan();
 			// Berserker is rolled first; mazin only gets its own roll when that misses.
 			if(Random.Range(0f,1f) < berserkerKakuritu){

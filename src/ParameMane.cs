@@ -54,7 +54,7 @@ public class ParameMane : MonoBehaviour {
         setSkillPrameStat(7, true);// 金の雨
 
         for (int i = 0; i < mySyuTimesMax; i++) {
-            setMyPrameStat(i, false);
+            setMyPrameStat(i, i == mySyuTimesMax - 1);
         }
         setHeroPrameStat(true);
     }

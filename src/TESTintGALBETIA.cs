@@ -583,8 +583,9 @@ public class intGALBETIA
 
     }
     /// <summary>
-    /// p is rescaled to this object's exponent before the add. If the exponents differ by more than
-    /// keisanLimit (50) digits in either direction, the call returns without changing anything.
+    /// p is rescaled to this object's exponent before the add. If p is more than keisanLimit (50)
+    /// digits smaller, the call returns without changing anything; if more than 50 digits larger, p
+    /// replaces this value.
     /// </summary>
     public void plu(intGALBETIA p)
     {
@@ -596,6 +597,8 @@ public class intGALBETIA
         {
             if (keta > keisanLimit)
             {
+                num = p.num;
+                zeroKETA = p.zeroKETA;
                 return;
             }
             ps *= pow10[keta];

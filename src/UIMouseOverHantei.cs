@@ -27,11 +27,11 @@ public class UIMouseOverHantei : MonoBehaviour {
 		strt = rt;
 	}
 	/// <summary>
-	/// strt keeps its last value here, but IsMouseOver checks instant first so a disabled area
-	/// never reports a hit.
+	/// Only the current area clears instant. strt keeps its last value here, but IsMouseOver checks
+	/// instant first so a disabled area never reports a hit.
 	/// </summary>
 	void OnDisable() {
-		instant = null;
+		if(instant == this)instant = null;
 	}
 
 	public static bool IsMouseOver(Vector3 mPos){

@@ -136,7 +136,7 @@ public class UIScroll : MonoBehaviour {
 		foreach(Touch t in Input.touches) {
 			int fID = t.fingerId;
 			// Only the first three fingers are tracked, matching the arrays of size 3.
-			if(fID>2)break;
+			if(fID>2)continue;
 
 
 			if(t.phase==TouchPhase.Began) {
@@ -147,7 +147,7 @@ public class UIScroll : MonoBehaviour {
 					tMousePos[fID] = v;
 				}
 			}else if(tTouchOn[fID]){
-				if(t.phase==TouchPhase.Ended){
+				if(t.phase==TouchPhase.Ended||t.phase==TouchPhase.Canceled){
 					tTouchOn[fID] = false;
 				}else{
 

@@ -28,9 +28,9 @@ public class Wapu : MonoBehaviour
         int spNum = (int)(time * 35);
         if (spNum >= spritemax)
         {
-            // The object is hidden only while spNum lies between spritemax and 19. The time jump
-            // then stops it repeating.
-            if (spNum <= 19)
+            // The object is moved out once, after its last sprite. The time jump then stops it
+            // repeating.
+            if (time < 10000f)
             {
                 transform.position = outPos;
                 time += 10000f;

@@ -120,14 +120,16 @@ public class intGALBETIA4 {
 
 		double pnum=p.num;
 
-		// Difference in zero counts; an operand more than keisanLimit powers apart is ignored
-		// entirely rather than scaled.
+		// Difference in zero counts; an operand more than keisanLimit powers smaller is ignored
+		// entirely rather than scaled, and one more than keisanLimit powers larger replaces this value.
 		int sa = p.zeroKETA - zeroKETA;
 
 		if (sa >= 0) {
 
 
 			if (sa > keisanLimit) {
+				num = p.num;
+				zeroKETA = p.zeroKETA;
 				return;
 			} else {
 				pnum *= pow10[sa];

@@ -38,5 +38,11 @@ public class BigNumberTests
 		c.minus(c);
 		Assert.Equal(0, c.num);
 		Assert.Equal(0, c.zeroKETA);
+
+		// An operand more than fifty powers of ten larger outweighs the value it is added to.
+		c.set(2e70);
+		a.set(5);
+		a.plu(c);
+		Near(2e70, a);
 	}
 }

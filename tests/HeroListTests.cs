@@ -40,8 +40,13 @@ public class HeroListTests
 	{
 		Host h = Play.Start(Play.RebirthSave(2));
 		Assert.Equal(0, h.Scene.Get<MainParameMana>().resetTimes);
+		// The soldiers in play when it comes go, and so does their count against each type's cap.
+		var soldiers = typeof(MyManager).GetField("myTimes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		h.Do("run 10");
+		Assert.NotEqual(0, ((int[])soldiers.GetValue(h.Scene.Get<MyManager>()))[0]);
 		Play.Rebirth(h);
 		h.Do("run 2");
+		Assert.All((int[])soldiers.GetValue(h.Scene.Get<MyManager>()), n => Assert.Equal(0, n));
 		Assert.Equal(1, h.Scene.Get<MainParameMana>().resetTimes);
 		Assert.Equal(1, h.Scene.Get<MyManager>().bestFloor);
 		Assert.Equal(1, h.Scene.Get<ParameMane>().heroSkillLV[0]);

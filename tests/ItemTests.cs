@@ -6,7 +6,10 @@ public class ItemTests
 	[Fact]
 	public void TheDropEnemysChestGivesAnItemThatTheItemListShows()
 	{
-		Host h = Play.Start(Play.Save(50, skills: Play.Skills((0, 200), (1, 5))));
+		// Fame (skill 10) adds a share of the allies' attack to the hero's.
+		string save = Play.Save(50, skills: Play.Skills((0, 200), (1, 5), (10, 1)));
+		ES2.Save(new[] { 5, 0, 0, 0, 0, 0, 0, 0 }, "lvMy");
+		Host h = Play.Start(save);
 
 		// A double tap flies the camera to the top; heroes are summoned on floor 50, whose last
 		// enemy carries the first drop.
@@ -23,5 +26,12 @@ public class ItemTests
 		h.Do("press WindowUIMana.onTakarabakoWindowCloseButton");
 		h.Do("press MainGameUI.onClickTounokakeraButton");
 		Assert.Contains("kakeraList/mask/contentView/row(Clone)/textName: 勇者の剣 1LV", h.Do("screen"));
+
+		// The sword raises the allies' attack, and so the hero's fame share, as a new start computes it.
+		double atk = h.Scene.Get<ParameMane>().getHeroLvUpStat().atk;
+		h.Do("run 3");
+		h.Do("quit");
+		h = Play.Start(save);
+		Assert.Equal(h.Scene.Get<ParameMane>().getHeroLvUpStat().atk, atk);
 	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -9,16 +10,39 @@ public class SkillTests
 		return (bool)typeof(MyManager).GetField("skillDoping", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(h.Scene.Get<MyManager>());
 	}
 
+	/// <summary>Whether each unit in play moves at the speed its floor and doping give now.</summary>
+	static void SpeedsAreCurrent()
+	{
+		MethodInfo setSpeed = typeof(My).GetMethod("setSpeed", BindingFlags.NonPublic | BindingFlags.Instance);
+		var units = UnityStandIn.Engine.Components().OfType<My>().Where(m => m.on).ToList();
+		Assert.NotEmpty(units);
+		foreach (My my in units)
+		{
+			float speed = my.speed;
+			setSpeed.Invoke(my, null);
+			Assert.Equal(speed, my.speed);
+		}
+	}
+
 	[Fact]
 	public void DopingRunsForItsTimeThenRecoversAndTheShopRecoversIt()
 	{
-		Host h = Play.Start(Play.Save(30, 10, Play.Skills((0, 30), (6, 1))));
+		// Heroes at level 3: some fall while doped, some are still climbing when it ends.
+		Host h = Play.Start(Play.Save(30, 10, Play.Skills((0, 3), (6, 1))));
 		var skill = h.Scene.Get<ZikkouSkillManager>();
 		Assert.True(skill.skillButton[0].activeSelf);
 		Assert.False(skill.skillButton[1].activeSelf);
+		Play.Summon(h, 5);
 		h.Do("press ZikkouSkillManager.onClickSkillButton 0");
 		Assert.True(Doping(h));
-		h.Do("run 31");
+		h.Do("run 29.5");
+		while (Doping(h)) h.Do("run 0.1");
+		// The units slow down as the doping ends, and those summoned after it, in the places of the
+		// fallen, are not doped.
+		SpeedsAreCurrent();
+		Play.Summon(h, 5);
+		SpeedsAreCurrent();
+		h.Do("run 1");
 		Assert.False(Doping(h));
 		Assert.Equal(1, skill.useSkillTimes());
 		// A recovering skill cannot be pressed.
