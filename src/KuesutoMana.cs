@@ -205,8 +205,7 @@ public class KuesutoMana : MonoBehaviour {
 								// Shows the next five milestones after the reached one; a row
 								// past the 50th is hidden.
 								int listID=getFloorListID+n+1;
-								kuestHousyuBlockA [n].gameObject.SetActive (listID<kuriaLine.Length);
-								if(listID>=kuriaLine.Length){continue;}
+								if(listID>=kuriaLine.Length){kuestHousyuBlockA [n].gameObject.SetActive (false);continue;}
 								kuestHousyuBlockA [n].Kai.text = L.g("[0]階").Replace ("[0]", kuriaLine[listID]+"");
 								string housyuText = "";
 								if (housyuKurisutaru [listID] != 0) {

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -41,7 +42,7 @@ public class HeroListTests
 		Host h = Play.Start(Play.RebirthSave(2));
 		Assert.Equal(0, h.Scene.Get<MainParameMana>().resetTimes);
 		// The soldiers in play when it comes go, and so does their count against each type's cap.
-		var soldiers = typeof(MyManager).GetField("myTimes", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		var soldiers = typeof(MyManager).GetField("myTimes", BindingFlags.NonPublic | BindingFlags.Instance);
 		h.Do("run 10");
 		Assert.NotEqual(0, ((int[])soldiers.GetValue(h.Scene.Get<MyManager>()))[0]);
 		Play.Rebirth(h);

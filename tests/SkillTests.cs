@@ -42,7 +42,6 @@ public class SkillTests
 		SpeedsAreCurrent();
 		Play.Summon(h, 5);
 		SpeedsAreCurrent();
-		h.Do("run 1");
 		Assert.False(Doping(h));
 		Assert.Equal(1, skill.useSkillTimes());
 		// A recovering skill cannot be pressed.
