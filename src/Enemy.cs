@@ -56,14 +56,14 @@ public class Enemy : MonoBehaviour
         currentFloorV = currentFloor.transform.position;
         this.takarabako = takarabako;
         this.getItemTimes = getItemTimes;
-        int migihya = 1;
-        // Odd floors face the other way. migihya keeps that sign for the collider offset.
+        int mirror = 1;
+        // Odd floors face the other way. mirror keeps that sign for the collider offset.
         if (currentFloorNum % 2 == 1)
         {
             var tmp1 = spTF.localScale;
             tmp1.x *= -1;
             spTF.localScale = tmp1;
-            migihya = -1;
+            mirror = -1;
         }
         if (!takarabako)
         {
@@ -118,20 +118,20 @@ public class Enemy : MonoBehaviour
             }
         }
         gaugeBack.localScale = gaugebs;
-        var gete = gaugeBack.localPosition;
+        var gaugeBackPos = gaugeBack.localPosition;
         // The gauge is shifted left by half its scaled width so it stays centred.
-        gete.x = -5f * gaugebs.x * 0.8f;
+        gaugeBackPos.x = -5f * gaugebs.x * 0.8f;
         float hei = h;
         if (hei > 100)
         {
             hei = 100;
         }
         // The random lift staggers gauges so neighbouring enemies' bars do not line up.
-        gete.y = (hei + 65f) * 0.5f + Random.Range(10, 20f);
-        gaugeBack.localPosition = gete;
+        gaugeBackPos.y = (hei + 65f) * 0.5f + Random.Range(10, 20f);
+        gaugeBack.localPosition = gaugeBackPos;
         Vector3 offset = boxCollider2d.offset;
         offset.y = vect3.y / 2f - 15f;
-        offset.x = -migihya * 9;
+        offset.x = -mirror * 9;
         boxCollider2d.offset = offset;
         hp = hpm = thp;
         atk = tatk;
@@ -183,12 +183,12 @@ public class Enemy : MonoBehaviour
         if(spriteROn){
             //出るダメージテキストの処理
             var ddT = transform.position;
-            float tmpAAAhei = h;
-            if (tmpAAAhei > 100)
+            float gaugeH = h;
+            if (gaugeH > 100)
             {
-                tmpAAAhei = 100;
+                gaugeH = 100;
             }
-            ddT.y += (tmpAAAhei + 60f) * 0.5f - Random.Range(5f, 10f);
+            ddT.y += (gaugeH + 60f) * 0.5f - Random.Range(5f, 10f);
             ddT.x += Random.Range(-10f, 10f);
 
             effectC.OnDamegeText(damage, ddT, 0);

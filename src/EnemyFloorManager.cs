@@ -723,32 +723,32 @@ public class EnemyFloorManager : MonoBehaviour {
 		} else {
 			eneSc = 1.52;
 		}
-		double og = 1;
+		double ougonkaSc = 1;
 		if (skillOugonka && skill) {
-			og = skillOugonkaBairitu;
+			ougonkaSc = skillOugonkaBairitu;
 		}
 		double itemBonusSc=item5Coin;
 		if(!itemBouns){
 			itemBonusSc=1;
 		}
 		if(takarabako==false){
-			return System.Math.Floor(cF*eneSc*og*itemBonusSc);
+			return System.Math.Floor(cF*eneSc*ougonkaSc*itemBonusSc);
 		}else{
 			// Treasure chests pay ten times the coin, scaled by item 19.
-			return System.Math.Floor(cF*eneSc*og*itemBonusSc*(10*item19TakarabakoCoin));
+			return System.Math.Floor(cF*eneSc*ougonkaSc*itemBonusSc*(10*item19TakarabakoCoin));
 		}
 	}
 
 	public Vector2 getEnemyFirstPos(int floor){
 		int ft=floatEnemyTimes[floor];
-		int ass=1;
+		int mirror=1;
 		if(floor%2==1){
-			ass=-1;
+			mirror=-1;
 		}
 		// x uses the last slot of the layout, the spot of the floor's last enemy; odd floors
 		// mirror it.
-		Vector2 firstPos = new Vector2 (setPos[ft-1][0], ((float)128 * (float)floor-10.0f));
-		firstPos.x*=-ass;
+		Vector2 firstPos = new Vector2 (setPos[ft-1][0], (128f * floor-10.0f));
+		firstPos.x*=-mirror;
 		return firstPos;
 	}
 
@@ -766,13 +766,13 @@ public class EnemyFloorManager : MonoBehaviour {
 		eneD [2]++;
 
 		int ft=floatEnemyTimes[floor];
-		int ass=1;
+		int mirror=1;
 		if(floor%2==1){
-			ass=-1;
+			mirror=-1;
 		}
 
-		Vector2 firstPos = new Vector2 (setPos[ft-1][eneNum], ((float)128 * (float)floor-10.0f));
-		firstPos.x*=-ass;
+		Vector2 firstPos = new Vector2 (setPos[ft-1][eneNum], (128f * floor-10.0f));
+		firstPos.x*=-mirror;
 		GameObject obj=Instantiate(PEne, firstPos, Quaternion.identity) as GameObject;
 		obj.transform.parent=enemyObjLayer.transform;
 		obj.name="enemy";
@@ -797,7 +797,7 @@ public class EnemyFloorManager : MonoBehaviour {
 			}
 			for(int i=0;i<drop;i++){
 				Vector3 itemPos=firstPos;
-				itemPos.x+=-(26+i*size-halfDistance)*ass;
+				itemPos.x+=-(26+i*size-halfDistance)*mirror;
 				GameObject itemObj=Instantiate(PDropItem, itemPos, Quaternion.identity) as GameObject;
 				itemObj.transform.parent=obj.transform;
 				itemPos=itemObj.transform.localPosition;
@@ -1143,88 +1143,88 @@ public class EnemyFloorManager : MonoBehaviour {
 			Transform num1Tra = floorNumA[activeFloorNotOn].transform;
 			Vector3 scale=flTra.localScale;
 			float add=-1;
-			float ahejing=1f;
-			float beditch=0;
+			float scaleDir=1f;
+			float scaleBase=0;
 			float takasa=0;
 			if(floorAnimeMode==0){
 				add=1.3f;
-				ahejing=1;
-				beditch=0;
+				scaleDir=1;
+				scaleBase=0;
 				takasa=0.2f;
 			}else if(floorAnimeMode==1){
 				add=1.1f;
-				ahejing=1;
-				beditch=0.2f;
+				scaleDir=1;
+				scaleBase=0.2f;
 				takasa=0.2f;
 			}else if(floorAnimeMode==2){
 				add=0.95f;
-				ahejing=1;
-				beditch=0.4f;
+				scaleDir=1;
+				scaleBase=0.4f;
 				takasa=0.2f;
 			}else if(floorAnimeMode==3){
 				add=0.80f;
-				ahejing=1;
-				beditch=0.6f;
+				scaleDir=1;
+				scaleBase=0.6f;
 				takasa=0.2f;
 			}else if(floorAnimeMode==4){
 				add=0.70f;
-				ahejing=1;
-				beditch=0.8f;
+				scaleDir=1;
+				scaleBase=0.8f;
 				takasa=0.1f;
 			}else if(floorAnimeMode==5){
 				add=0.6f;
-				ahejing=1;
-				beditch=0.9f;
+				scaleDir=1;
+				scaleBase=0.9f;
 				takasa=0.1f;
 			}else if(floorAnimeMode==6){
 				add=0.58f;
-				ahejing=1;
-				beditch=1f;
+				scaleDir=1;
+				scaleBase=1f;
 				takasa=0.15f;
 			}else if(floorAnimeMode==7){
 				add=0.5f;
-				ahejing=1;
-				beditch=1.15f;
+				scaleDir=1;
+				scaleBase=1.15f;
 				takasa=0.15f;
 			}else if(floorAnimeMode==8){
 				add=0.3f;
-				ahejing=1;
-				beditch=1.4f;
+				scaleDir=1;
+				scaleBase=1.4f;
 				takasa=0.1f;
 			}else if(floorAnimeMode==9){
 				add=0.5f;
-				ahejing=-1;
-				beditch=1.3f;
+				scaleDir=-1;
+				scaleBase=1.3f;
 				takasa=0.15f;
 			}else if(floorAnimeMode==10){
 				add=0.65f;
-				ahejing=-1;
-				beditch=1.15f;
+				scaleDir=-1;
+				scaleBase=1.15f;
 				takasa=0.15f;
 			}else if(floorAnimeMode==11){
 				add=0.55f;
-				ahejing=-1;
-				beditch=1f;
+				scaleDir=-1;
+				scaleBase=1f;
 				takasa=0.1f;
 			}else if(floorAnimeMode==12){
 				add=0.4f;
-				ahejing=-1;
-				beditch=0.9f;
+				scaleDir=-1;
+				scaleBase=0.9f;
 				takasa=0.05f;
 			}else if(floorAnimeMode==13){
 				add=0.5f;
-				ahejing=1;
-				beditch=0.85f;
+				scaleDir=1;
+				scaleBase=0.85f;
 				takasa=0.15f;
 			}else if(floorAnimeMode==14){
 				add=0.5f;
-				ahejing=1;
-				beditch=1f;
+				scaleDir=1;
+				scaleBase=1f;
 				takasa=0.05f;
 			}else if(floorAnimeMode==15){
 				add=0.4f;
-				ahejing=-1;
-				beditch=1.05f;
+				scaleDir=-1;
+				scaleBase=1.05f;
 				takasa=0.05f;
 			}else{
 				scale.y=1;
@@ -1232,10 +1232,10 @@ public class EnemyFloorManager : MonoBehaviour {
 				activeFloorNotOn++;
 			}
 			if(add!=-1){
-				// Each stage runs until floorAnimeTime reaches 1, changing y scale from beditch by
-				// takasa, up or down as ahejing says, clamped to 0..1.2.
+				// Each stage runs until floorAnimeTime reaches 1, changing y scale from scaleBase by
+				// takasa, up or down as scaleDir says, clamped to 0..1.2.
 				floorAnimeTime+=updateSc*(add/takasa);
-				scale.y=beditch+ahejing*floorAnimeTime*takasa;
+				scale.y=scaleBase+scaleDir*floorAnimeTime*takasa;
 				if(scale.y>1.2f){
 					scale.y=1.2f;
 				}

@@ -679,21 +679,21 @@ public class GameCamera : MonoBehaviour {
 
 		//雲の流れ
 		Vector3 camz = this.transform.position;
-		float yya = camz.y;
+		float cameraY = camz.y;
 		int leen = kumo.Length;
 
 		for(int i = 0; i < leen; i ++){
 			Vector3 posk = kumo[i].position;
 			// Clouds more than 920 units from the camera are moved 700..900 units above or below
 			// it and given new random looks.
-			if(posk.y < yya - 920 || posk.y > yya + 920){		//辺縁超えたらまた生成する
+			if(posk.y < cameraY - 920 || posk.y > cameraY + 920){		//辺縁超えたらまた生成する
 				float yPlus = Random.Range (0f, 1f) < 0.5 ? 1 : -1;
 				float xPlus = Random.Range (0f, 1f) < 0.5 ? 1 : -1;
 				kumoFirxtX[i] = posk.x = Random.Range(100, 300) * xPlus;
 				kumoXtime [i] = Random.Range (0f, 100f);
 				kumoMaxX [i] = Random.Range (18f, 34f);
 
-				posk.y = yya + Random.Range (700, 900) * yPlus;
+				posk.y = cameraY + Random.Range (700, 900) * yPlus;
 
 				kumoSR [i] = kumoSR [Random.Range (0, kumoSR.Length)];
 
@@ -703,22 +703,22 @@ public class GameCamera : MonoBehaviour {
 				kumo [i].localScale = k;
 			}
 
-			float yu = 1.5f - (posk.y / 5000f);
-			if(yu < 1.0f){
-				yu = 1.0f;
+			float depthSc = 1.5f - (posk.y / 5000f);
+			if(depthSc < 1.0f){
+				depthSc = 1.0f;
 			}
 
 
 			//雲は少しゆっくりゲーム画面の奥に行く　あと遊園地とかそんなだ
-			float kaxcaic = tempY - yya;
+			float scrollY = tempY - cameraY;
 			posk.x = kumoFirxtX[i] + Mathf.Sin (kumoXtime[i]) * kumoMaxX[i];
 			// Clouds move against the camera scroll by less than one-to-one (smaller for later
 			// indices, more near the ground), which gives depth.
-			posk.y -= kaxcaic * (0.5f-i * 0.02f) * yu;
+			posk.y -= scrollY * (0.5f-i * 0.02f) * depthSc;
 			kumo [i].position = posk;
 			kumoXtime[i] += Time.deltaTime * 0.3f;
 		}
-		tempY = yya;
+		tempY = cameraY;
 
 
 	}
@@ -744,21 +744,21 @@ public class GameCamera : MonoBehaviour {
 
 				//デバイスで行う左ダブルクリックはここで行われる
 
-				float gaze = mainUIRT.sizeDelta.y;
+				float uiHeight = mainUIRT.sizeDelta.y;
 				// ma3 scales UI heights designed for a 1260-unit-tall canvas; a 1260 canvas gives
 				// 1.
-				float ma3 = 1260f / gaze;
+				float ma3 = 1260f / uiHeight;
 
 				float minz = gameCamera.ViewportToWorldPoint(Vector3.zero).y;		//カメラのyで0の部分はどこか
 
 				float abs = 732f / (ma3 * 0.16f + 0.84f);
 
 				float y3 = abs + minz;
-				Vector3 lk3 = daburuKurikku1;
-				lk3.z = 1f;
+				Vector3 clickPos = daburuKurikku1;
+				clickPos.z = 1f;
 
-				lk3 = gameCamera.ScreenToWorldPoint (lk3);
-				if (y3 < lk3.y) {		//bottomUIの範囲外だったら
+				clickPos = gameCamera.ScreenToWorldPoint (clickPos);
+				if (y3 < clickPos.y) {		//bottomUIの範囲外だったら
 					topOn = true;
 				}
 
@@ -780,25 +780,21 @@ public class GameCamera : MonoBehaviour {
 	/// scroll.
 	/// </summary>
 	public float item_mahounoRanpu_y1(){		//1階～10階にかけてのアイテムゲット
-		float gaze = mainUIRT.sizeDelta.y;
-		float ma3 = 1260f / gaze;
+		float uiHeight = mainUIRT.sizeDelta.y;
+		float ma3 = 1260f / uiHeight;
 
 		float minz = gameCamera.ViewportToWorldPoint(Vector3.zero).y;		//カメラのyで0の部分はどこか
 
-		float abs = -5 * ma3 + minz;
-
-		return abs;
+		return -5 * ma3 + minz;
 	}
 
 	public float item_mahounoRanpu_y2(){		//1階～10階にかけてのアイテムゲット
-		float gaze = mainUIRT.sizeDelta.y;
-		float ma3 = 1260f / gaze;
+		float uiHeight = mainUIRT.sizeDelta.y;
+		float ma3 = 1260f / uiHeight;
 
 		float minz = gameCamera.ViewportToWorldPoint(Vector3.zero).y;		//カメラのyで0の部分はどこか
 
-		float abs = 58 * ma3 + minz;
-
-		return abs;
+		return 58 * ma3 + minz;
 	}
 
 
@@ -812,8 +808,8 @@ public class GameCamera : MonoBehaviour {
 
 		mPos = gameCamera.ScreenToWorldPoint (mPos);
 
-		float gaze = mainUIRT.sizeDelta.y;
-		float ma3 = 1260f / gaze;
+		float uiHeight = mainUIRT.sizeDelta.y;
+		float ma3 = 1260f / uiHeight;
 
 		float minz = gameCamera.ViewportToWorldPoint(Vector3.zero).y;		//カメラのyで0の部分はどこか
 

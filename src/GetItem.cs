@@ -53,10 +53,10 @@ public class GetItem : MonoBehaviour
         camerPos.y -= cameraH;
         // For the first 0.7 s the item follows a launch arc; after that it homes toward the
         // corner.
-        float hana = time - 0.7f;
-        if (hana < 0f)
+        float homeTime = time - 0.7f;
+        if (homeTime < 0f)
         {
-            hana = 0f;
+            homeTime = 0f;
         }
         else if (tempPos2 == Vector3.zero)
         {
@@ -64,7 +64,7 @@ public class GetItem : MonoBehaviour
             // Vector3.zero marks it as not yet taken.
             tempPos2 = transform.position - camerPos;
         }
-        if (hana == 0f)
+        if (homeTime == 0f)
         {
             Vector3 newPos = tempPos - camerPos;
             newPos.x += dx * time;
@@ -77,14 +77,14 @@ public class GetItem : MonoBehaviour
         else
         {
 
-            // The blend accelerates toward the corner. At hana 0.5, t = 0.3 + 0.375 = 0.675.
-            float t = 0.6f * hana + 1.5f * hana * hana;
+            // The blend accelerates toward the corner. At homeTime 0.5, t = 0.3 + 0.375 = 0.675.
+            float t = 0.6f * homeTime + 1.5f * homeTime * homeTime;
             float nt = 1 - t;
             Vector3 pos = tempPos2 * nt + ltd * t;
-            float t2 = hana * 2;
+            float t2 = homeTime * 2;
             float nt2 = 1 - t2;
-            // 2h(1−2h) is a hump that peaks at 0.25 when hana is 0.25, dipping the path by 60
-            // units. It is clamped to 0 after hana reaches 0.5.
+            // 2h(1−2h) is a hump that peaks at 0.25 when homeTime is 0.25, dipping the path by 60
+            // units. It is clamped to 0 after homeTime reaches 0.5.
             t2 *= nt2;
             if (t2 < 0)
             {

@@ -58,15 +58,15 @@ public class InfoWindow : MonoBehaviour {
         mazinHP.text = L.Tani(mazinHPAns);
         mazinATK.text = L.Tani(mazinAtkAns);
 
-        int bsakamazin = myManaC.getHeroBsakaMazinNum();
-        if (bsakamazin == 2)
+        int basakaMazinNum = myManaC.getHeroBsakaMazinNum();
+        if (basakaMazinNum == 2)
         {
             basakaIm.color = basakaColor;
             mazinIm.color = Color.white;
         }
         else
         {
-            if (bsakamazin == 1)
+            if (basakaMazinNum == 1)
             {
                 basakaIm.color = basakaColor;
                 mazinIm.color = Color.black;

@@ -31,16 +31,16 @@ public class KakeraParameMane : MonoBehaviour {
         // getItemID holds one slot per distinct item, in the order the items were first obtained.
         // -1 marks an empty slot; a fresh save loads as all zeros.
         getItemID = ES2Load.LoadIntArray(itemCheck, "getItemID");
-        bool allNula = true;
+        bool allZero = true;
         for (int i = 0; i < itemCheck; i++) {
             if (getItemID[i] != 0) {
-                allNula = false;
+                allZero = false;
                 break;
             }
         }
         // An all-zero list is treated as a new save and turned into empty slots. Otherwise item 0
         // would look as if it filled every slot.
-        if (allNula) {
+        if (allZero) {
             for (int i = 0; i < itemCheck; i++) {
                 getItemID[i] = -1;
             }
@@ -54,16 +54,16 @@ public class KakeraParameMane : MonoBehaviour {
         // Older saves kept levels from index 0. If only 0..99 holds data, it is moved up by 100
         // (item 3: index 3 to 103). If both halves hold data, the lower half is dropped and the
         // upper half is kept.
-        int synzoku = 100;
+        int shift1 = 100;
         int pPadd = 0;
-        for (int i = 0; i < synzoku; i++) {
+        for (int i = 0; i < shift1; i++) {
             if (itemIDLV[i] != 0) {
                 pPadd = 1;
                 break;
             }
         }
         if (pPadd == 1) {
-            for (int i = synzoku; i < itemMax; i++) {
+            for (int i = shift1; i < itemMax; i++) {
                 if (itemIDLV[i] != 0) {
                     pPadd = 2;
                     break;
@@ -71,13 +71,13 @@ public class KakeraParameMane : MonoBehaviour {
             }
         }
         if (pPadd == 1) {
-            for (int i = 0; i < synzoku; i++) {
-                itemIDLV[synzoku + i] = itemIDLV[i];
+            for (int i = 0; i < shift1; i++) {
+                itemIDLV[shift1 + i] = itemIDLV[i];
                 itemIDLV[i] = 0;
             }
             ES2Load.Save(itemIDLV, "itemIDLV");
         } else if (pPadd == 2) {
-            for (int i = 0; i < synzoku; i++) {
+            for (int i = 0; i < shift1; i++) {
                 itemIDLV[i] = 0;
             }
             ES2Load.Save(itemIDLV, "itemIDLV");
@@ -85,14 +85,14 @@ public class KakeraParameMane : MonoBehaviour {
         // The same repair is run on the backup copy, so the max-merge at the end compares matching
         // indices.
         int pPadd2 = 0;
-        for (int i = 0; i < synzoku; i++) {
+        for (int i = 0; i < shift1; i++) {
             if (itemIDLVB[i] != 0) {
                 pPadd2 = 1;
                 break;
             }
         }
         if (pPadd2 == 1) {
-            for (int i = synzoku; i < itemMax; i++) {
+            for (int i = shift1; i < itemMax; i++) {
                 if (itemIDLVB[i] != 0) {
                     pPadd2 = 2;
                     break;
@@ -101,13 +101,13 @@ public class KakeraParameMane : MonoBehaviour {
         }
 
         if (pPadd2 == 1) {
-            for (int i = 0; i < synzoku; i++) {
-                itemIDLVB[synzoku + i] = itemIDLVB[i];
+            for (int i = 0; i < shift1; i++) {
+                itemIDLVB[shift1 + i] = itemIDLVB[i];
                 itemIDLVB[i] = 0;
             }
             ES2Load.Save(itemIDLVB, "itemIDLVB");
         } else if (pPadd2 == 2) {
-            for (int i = 0; i < synzoku; i++) {
+            for (int i = 0; i < shift1; i++) {
                 itemIDLVB[i] = 0;
             }
             ES2Load.Save(itemIDLVB, "itemIDLVB");
@@ -116,9 +116,9 @@ public class KakeraParameMane : MonoBehaviour {
         // 3 goes 3 to 103 to 153. If data already sits at 150 or above, everything below 150 is
         // cleared instead.
         int dataLine = itemCheck;
-        int syzoFixat = 50;
+        int shift2 = 50;
         int pPadd3 = 0;
-        for (int i = synzoku; i < dataLine; i++) {
+        for (int i = shift1; i < dataLine; i++) {
             if (itemIDLV[i] != 0) {
                 pPadd3 = 1;
                 break;
@@ -133,8 +133,8 @@ public class KakeraParameMane : MonoBehaviour {
             }
         }
         if (pPadd3 == 1) {
-            for (int i = synzoku; i < dataLine; i++) {
-                itemIDLV[syzoFixat + i] = itemIDLV[i];
+            for (int i = shift1; i < dataLine; i++) {
+                itemIDLV[shift2 + i] = itemIDLV[i];
                 itemIDLV[i] = 0;
             }
             ES2Load.Save(itemIDLV, "itemIDLV");
@@ -145,7 +145,7 @@ public class KakeraParameMane : MonoBehaviour {
             ES2Load.Save(itemIDLV, "itemIDLV");
         }
         int pPadd4 = 0;
-        for (int i = synzoku; i < dataLine; i++) {
+        for (int i = shift1; i < dataLine; i++) {
             if (itemIDLVB[i] != 0) {
                 pPadd4 = 1;
                 break;
@@ -160,8 +160,8 @@ public class KakeraParameMane : MonoBehaviour {
             }
         }
         if (pPadd4 == 1) {
-            for (int i = synzoku; i < dataLine; i++) {
-                itemIDLVB[syzoFixat + i] = itemIDLVB[i];
+            for (int i = shift1; i < dataLine; i++) {
+                itemIDLVB[shift2 + i] = itemIDLVB[i];
                 itemIDLVB[i] = 0;
             }
             ES2Load.Save(itemIDLVB, "itemIDLVB");
@@ -252,8 +252,7 @@ public class KakeraParameMane : MonoBehaviour {
     /// id is an item ID, not an array index. It reads the level stored at id + itemCheck.
     /// </summary>
     public int getItemLv(int id) {
-        int result = itemIDLV[id + itemCheck];
-        return result;
+        return itemIDLV[id + itemCheck];
     }
 
     /// <summary>
@@ -382,19 +381,19 @@ public class KakeraParameMane : MonoBehaviour {
             getItem_LvUpItem(itemID);
             return getDataFromItemID(itemID);
         } else if (floor <= 79) {
-            int result = 1;
+            int itemID = 1;
             if (mainC.mainParaMana.resetTimes != 0) {
-                result = 2;
+                itemID = 2;
             }
             if (mainC.mainParaMana.resetTimes >= 5) {
                 if (UnityEngine.Random.Range(0, 1f) < 0.3f) {
-                    result = 1;
+                    itemID = 1;
                 } else {
-                    result = 2;
+                    itemID = 2;
                 }
             }
-            getItem_LvUpItem(result);
-            return getDataFromItemID(result);
+            getItem_LvUpItem(itemID);
+            return getDataFromItemID(itemID);
         }
 
 
@@ -454,27 +453,27 @@ public class KakeraParameMane : MonoBehaviour {
         if (randomRand > 0.999f) {
             randomRand = 0.999f;
         }
-        int result2 = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand))];
+        int dropID = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand))];
 
-        if (result2 == 36) {
+        if (dropID == 36) {
             if (mainC.mainParaMana.resetTimes == 0) {
-                result2 = 2;
+                dropID = 2;
             }
         }
-        if (result2 == 1 || result2 == 2) {
-            int baseLv = getDataFromItemID(result2).lv;
+        if (dropID == 1 || dropID == 2) {
+            int baseLv = getDataFromItemID(dropID).lv;
             if (baseLv >= 400 && UnityEngine.Random.Range(0, 1f) <= 0.75f) {
                 int lv36 = getDataFromItemID(36).lv;
                 if (lv36 <= baseLv * 0.65f) {
-                    result2 = 36;
+                    dropID = 36;
                 }
             }
         }
-        int pppv = getDataFromItemID(39).lv;
+        int lv39 = getDataFromItemID(39).lv;
         // Item 39 is forced while it is still at level 0 and the floor passes a randomized
         // threshold of about 165 to 284.
-        if (pppv == 0 && floor > 180 - 15 + UnityEngine.Random.Range(0, UnityEngine.Random.Range(10, 120))) {
-            result2 = 39;
+        if (lv39 == 0 && floor > 180 - 15 + UnityEngine.Random.Range(0, UnityEngine.Random.Range(10, 120))) {
+            dropID = 39;
         }
         // Only for the checks below, the floor can be bumped by 50 (6%), 100 (2%) or itemCheck
         // (0.5%). The pick range above has already been fixed.
@@ -490,240 +489,240 @@ public class KakeraParameMane : MonoBehaviour {
         // always falls back.
         bool alw = UnityEngine.Random.Range(0, 1f) > 0.16f;
 
-        if (result2 == 26) {
-            int recv8 = getDataFromItemID(result2).lv;
+        if (dropID == 26) {
+            int lv = getDataFromItemID(dropID).lv;
             // (floor + 1) % 100 == 0 means floors 99, 199, and so on. Most rare items are only
             // kept on such floors, and only above a floor that grows with their level.
-            if (alw || (floor + 1) % 100 != 0 || (recv8 <= 0 && floor < 500 || recv8 <= 1 && floor < 1100 || recv8 >= 2 && floor < 1500)) {
-                result2 = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand * 0.94f))];
+            if (alw || (floor + 1) % 100 != 0 || (lv <= 0 && floor < 500 || lv <= 1 && floor < 1100 || lv >= 2 && floor < 1500)) {
+                dropID = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand * 0.94f))];
             }
-        } else if (result2 == 36) {
+        } else if (dropID == 36) {
             if ((floor + 1) % 50 == 0 && UnityEngine.Random.Range(0, 1f) < 0.2f || floor > 500) {
-                result2 = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand * 0.94f))];
+                dropID = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand * 0.94f))];
             }
         }
-        if (result2 == 4) {
-            int print = getDataFromItemID(result2).lv;
-            if (print > 9) {
+        if (dropID == 4) {
+            int lv = getDataFromItemID(dropID).lv;
+            if (lv > 9) {
                 // Example: item 4 at level 10 needs floor 549 or above, and floor + 1 a multiple
                 // of 50.
-                if (alw || (floor + 1) % 50 != 0 || floor < itemCheck + 40 * print) {
-                    result2 = 2;
+                if (alw || (floor + 1) % 50 != 0 || floor < itemCheck + 40 * lv) {
+                    dropID = 2;
                 }
             }
-        } else if (result2 == 6) {
-            int punch03Lv = getDataFromItemID(result2).lv;
-            if (punch03Lv > 20) {
+        } else if (dropID == 6) {
+            int lv = getDataFromItemID(dropID).lv;
+            if (lv > 20) {
                 if (alw || (floor + 1) % 50 != 0 || floor < itemMax) {
-                    result2 = 1;
+                    dropID = 1;
                 }
             }
-        } else if (result2 == 34 || result2 == 35) {
-            int redayDragonLv = getDataFromItemID(result2).lv;
-            if (alw || (floor + 1) % 50 != 0 || (redayDragonLv <= 0 && floor < 350 || redayDragonLv >= 1 && floor < 400 + redayDragonLv * 36)) {
-                result2 = 2;
+        } else if (dropID == 34 || dropID == 35) {
+            int lv = getDataFromItemID(dropID).lv;
+            if (alw || (floor + 1) % 50 != 0 || (lv <= 0 && floor < 350 || lv >= 1 && floor < 400 + lv * 36)) {
+                dropID = 2;
             }
-        } else if (result2 == 37 || result2 == 38) {
-            int nufuriLv = getDataFromItemID(result2).lv;
-            int syusei86Lv = getDataFromItemID(result2 - 3).lv;
-            if (syusei86Lv == 0 || alw || (floor + 1) % 50 != 0 || (nufuriLv <= 0 && floor < 500 || nufuriLv >= 1 && floor < 600 + nufuriLv * 45)) {
-                result2 = 2;
+        } else if (dropID == 37 || dropID == 38) {
+            int lv = getDataFromItemID(dropID).lv;
+            int lv3Below = getDataFromItemID(dropID - 3).lv;
+            if (lv3Below == 0 || alw || (floor + 1) % 50 != 0 || (lv <= 0 && floor < 500 || lv >= 1 && floor < 600 + lv * 45)) {
+                dropID = 2;
             }
-        } else if (result2 == 23) {
-            int asilevLv = getDataFromItemID(result2).lv;
-            if (alw || (floor + 1) % 50 != 0 || (asilevLv <= 0 && floor < 250 || asilevLv == 1 && floor < itemMax || asilevLv >= 2 && floor < 350 + asilevLv * 35 + (asilevLv >= 6 ? 100 : 0))) {
-                result2 = 2;
+        } else if (dropID == 23) {
+            int lv = getDataFromItemID(dropID).lv;
+            if (alw || (floor + 1) % 50 != 0 || (lv <= 0 && floor < 250 || lv == 1 && floor < itemMax || lv >= 2 && floor < 350 + lv * 35 + (lv >= 6 ? 100 : 0))) {
+                dropID = 2;
             }
-        } else if (result2 == 25) {
-            int bLv = getDataFromItemID(result2).lv;
-            if (alw || (floor + 1) % 50 != 0 || floor < 110 + 90 * bLv + bLv * bLv * 6 + (bLv >= 7 ? itemCheck : 0) + (bLv >= 9 ? 90 : 0)) {
-                result2 = 2;
+        } else if (dropID == 25) {
+            int lv = getDataFromItemID(dropID).lv;
+            if (alw || (floor + 1) % 50 != 0 || floor < 110 + 90 * lv + lv * lv * 6 + (lv >= 7 ? itemCheck : 0) + (lv >= 9 ? 90 : 0)) {
+                dropID = 2;
             }
-        } else if (result2 == 21 || result2 == 22) {
-            int aoarLv = getDataFromItemID(result2).lv;
-            if (alw || (floor + 1) % 100 != 0 || floor < 101 + 36 * aoarLv + (aoarLv >= 3 ? 100 : 0) + (aoarLv >= 5 ? 70 : 0) + (aoarLv >= 10 ? 90 : 0) + (aoarLv >= 25 ? 80 : 0) + (aoarLv >= 35 ? 80 : 0)) {
-                result2 = 2;
+        } else if (dropID == 21 || dropID == 22) {
+            int lv = getDataFromItemID(dropID).lv;
+            if (alw || (floor + 1) % 100 != 0 || floor < 101 + 36 * lv + (lv >= 3 ? 100 : 0) + (lv >= 5 ? 70 : 0) + (lv >= 10 ? 90 : 0) + (lv >= 25 ? 80 : 0) + (lv >= 35 ? 80 : 0)) {
+                dropID = 2;
             }
-        } else if (result2 == 27 || result2 == 28) {
-            int catLv = getDataFromItemID(result2).lv;
-            if (alw || (floor + 1) % 100 != 0 || floor < 132 + 33 * catLv + (catLv >= 3 ? 100 : 0) + (catLv >= 5 ? 80 : 0) + (catLv >= 10 ? 90 : 0) + (catLv >= 25 ? 90 : 0) + (catLv >= 35 ? 80 : 0)) {
-                result2 = 2;
+        } else if (dropID == 27 || dropID == 28) {
+            int lv = getDataFromItemID(dropID).lv;
+            if (alw || (floor + 1) % 100 != 0 || floor < 132 + 33 * lv + (lv >= 3 ? 100 : 0) + (lv >= 5 ? 80 : 0) + (lv >= 10 ? 90 : 0) + (lv >= 25 ? 90 : 0) + (lv >= 35 ? 80 : 0)) {
+                dropID = 2;
             }
         }
 
 
-        if (result2 == 33) {
-            int kabupunch__jiLv = getDataFromItemID(result2).lv;
+        if (dropID == 33) {
+            int lv = getDataFromItemID(dropID).lv;
             // Item 33's threshold is 20·lv·(lv−1)−100. At level 3 this is 20, so it is kept from
             // floor 20 on.
-            if (floor < 20 * kabupunch__jiLv * (kabupunch__jiLv - 1) - 100) {
-                result2 = 2;
+            if (floor < 20 * lv * (lv - 1) - 100) {
+                dropID = 2;
             }
 
-        } else if (result2 == 39) {
-            int pppvLv = getDataFromItemID(result2).lv;
-            if (pppvLv != 0) {
-                int plus3 = 0;
-                if (pppvLv >= 10) {
-                    plus3 = itemCheck + pppvLv * 8;
-                } else if (pppvLv >= 5) {
-                    plus3 = 60 + (pppvLv - 5) * 8;
+        } else if (dropID == 39) {
+            int lv = getDataFromItemID(dropID).lv;
+            if (lv != 0) {
+                int plusFloor = 0;
+                if (lv >= 10) {
+                    plusFloor = itemCheck + lv * 8;
+                } else if (lv >= 5) {
+                    plusFloor = 60 + (lv - 5) * 8;
                 }
-                if (floor < 180 + pppvLv * 36 + plus3) {
-                    result2 = 2;
+                if (floor < 180 + lv * 36 + plusFloor) {
+                    dropID = 2;
                 }
             }
-        } else if (result2 == 40) {
-            int keruzoLv = getDataFromItemID(result2).lv;
-            if (floor < 250 + 39 * keruzoLv) {
-                result2 = 1;
+        } else if (dropID == 40) {
+            int lv = getDataFromItemID(dropID).lv;
+            if (floor < 250 + 39 * lv) {
+                dropID = 1;
             }
-        } else if (result2 == 41) {
-            int raioLv1 = getDataFromItemID(40).lv;
-            int raioLv2 = getDataFromItemID(result2).lv;
-            if (raioLv1 == 0 || floor < 290 + 190 * raioLv2) {
-                result2 = 1;
+        } else if (dropID == 41) {
+            int lv40 = getDataFromItemID(40).lv;
+            int lv = getDataFromItemID(dropID).lv;
+            if (lv40 == 0 || floor < 290 + 190 * lv) {
+                dropID = 1;
             }
-        } else if (result2 == 42) {
-            int koisinLv1 = getDataFromItemID(40).lv;
-            int koisinLv2 = getDataFromItemID(result2).lv;
-            if (koisinLv1 == 0 || floor < 240f + 2.4f * koisinLv2) {
-                result2 = 1;
+        } else if (dropID == 42) {
+            int lv40 = getDataFromItemID(40).lv;
+            int lv = getDataFromItemID(dropID).lv;
+            if (lv40 == 0 || floor < 240f + 2.4f * lv) {
+                dropID = 1;
             }
-        } else if (result2 == 43) {
-            int koisinLv1 = getDataFromItemID(40).lv;
-            int koisinLv2 = getDataFromItemID(42).lv;
-            int koisinLv3 = getDataFromItemID(result2).lv;
-            if (koisinLv1 == 0 || koisinLv2 == 0 || floor < 320f + 4.6f * koisinLv3) {
-                result2 = 1;
+        } else if (dropID == 43) {
+            int lv40 = getDataFromItemID(40).lv;
+            int lv42 = getDataFromItemID(42).lv;
+            int lv = getDataFromItemID(dropID).lv;
+            if (lv40 == 0 || lv42 == 0 || floor < 320f + 4.6f * lv) {
+                dropID = 1;
             }
         }
-        if (result2 == 10 || result2 == 12 || result2 == 14 || result2 == 16) {
-            int sLv1 = getDataFromItemID(result2).lv;
-            if (sLv1 >= 210 && UnityEngine.Random.Range(0, 1f) < 0.7f) {
-                result2 = 2;
+        if (dropID == 10 || dropID == 12 || dropID == 14 || dropID == 16) {
+            int lv = getDataFromItemID(dropID).lv;
+            if (lv >= 210 && UnityEngine.Random.Range(0, 1f) < 0.7f) {
+                dropID = 2;
             }
-        } else if (result2 == 44) {
-            int kasimashou__caLv = getDataFromItemID(result2).lv;
-            if (kasimashou__caLv >= 1) {
+        } else if (dropID == 44) {
+            int lv = getDataFromItemID(dropID).lv;
+            if (lv >= 1) {
                 if (floor <
-                100 + 4 * kasimashou__caLv + (kasimashou__caLv >= 5 ? 50 : 0) + (kasimashou__caLv >= 10 ? 70 : 0)
-                + (kasimashou__caLv >= 40 ? 70 : 0) + (kasimashou__caLv >= 60 ? 70 : 0) + (kasimashou__caLv >= 70 ? 70 : 0)) {
-                    result2 = 2;
+                100 + 4 * lv + (lv >= 5 ? 50 : 0) + (lv >= 10 ? 70 : 0)
+                + (lv >= 40 ? 70 : 0) + (lv >= 60 ? 70 : 0) + (lv >= 70 ? 70 : 0)) {
+                    dropID = 2;
                 }
             }
-        } else if (result2 == 45) {
-            int serinaLv = getDataFromItemID(result2).lv;
-            if (floor < 500 + 6 * serinaLv && floor < 900) {
-                result2 = 1;
+        } else if (dropID == 45) {
+            int lv = getDataFromItemID(dropID).lv;
+            if (floor < 500 + 6 * lv && floor < 900) {
+                dropID = 1;
             }
         }
 
 
         // Items 31 and 32 are downgraded to 29 and 30 up to floor 599. Further below, 1 and 2 are
         // promoted to them at higher floors.
-        if (result2 == 31 && floor <= 599) {
-            result2 = 29;
+        if (dropID == 31 && floor <= 599) {
+            dropID = 29;
         }
-        if (result2 == 32 && floor <= 599) {
-            result2 = 30;
+        if (dropID == 32 && floor <= 599) {
+            dropID = 30;
         }
-        if (result2 == 2) {
-            int adLv = getDataFromItemID(result2).lv;
-            int chLv = getDataFromItemID(1).lv;
-            if (chLv < adLv * 0.5 && UnityEngine.Random.Range(0, 1f) <= 0.45f) {
-                result2 = 1;
+        if (dropID == 2) {
+            int lv2 = getDataFromItemID(dropID).lv;
+            int lv1 = getDataFromItemID(1).lv;
+            if (lv1 < lv2 * 0.5 && UnityEngine.Random.Range(0, 1f) <= 0.45f) {
+                dropID = 1;
             }
         }
-        if (result2 == 1) {
+        if (dropID == 1) {
             // On floors 499, 549, and so on, items 1 and 2 usually become 29 and 30, or else get a
             // re-roll.
             if ((floor + 1) % 50 == 0 && floor >= 499) {
                 if (UnityEngine.Random.Range(0, 1f) <= 0.75f) {
-                    result2 = 29;
+                    dropID = 29;
                 } else {
-                    result2 = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand * 0.95f))];
+                    dropID = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand * 0.95f))];
                 }
             }
-        } else if (result2 == 2) {
+        } else if (dropID == 2) {
             if ((floor + 1) % 50 == 0 && floor >= 499) {
                 if (UnityEngine.Random.Range(0, 1f) <= 0.75f) {
-                    result2 = 30;
+                    dropID = 30;
                 } else {
-                    result2 = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand * 0.95f))];
+                    dropID = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand * 0.95f))];
                 }
             }
         }
-        if (result2 == 26) {
-            int stoneLv = getDataFromItemID(result2).lv;
-            if ((floor + 1) % 100 != 0 || (stoneLv <= 0 && floor < 500 || stoneLv <= 1 && floor < 1100 || stoneLv >= 2 && floor < 1500)) {
-                result2 = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand * 0.95f))];
+        if (dropID == 26) {
+            int lv = getDataFromItemID(dropID).lv;
+            if ((floor + 1) % 100 != 0 || (lv <= 0 && floor < 500 || lv <= 1 && floor < 1100 || lv >= 2 && floor < 1500)) {
+                dropID = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand * 0.95f))];
             }
         }
 
         // A pick that is already at its max falls back to 1 (30%) or 2 (70%). The same check runs
         // again after the promotions, because those can land on a maxed item.
-        DataItem.Param addParameter2 = dataItem.param[result2];
+        DataItem.Param addParameter2 = dataItem.param[dropID];
         if (addParameter2.max != 0) {
-            if (itemIDLV[result2 + itemCheck] >= addParameter2.max) {
+            if (itemIDLV[dropID + itemCheck] >= addParameter2.max) {
                 if (UnityEngine.Random.Range(0, 1f) < 0.3f) {
-                    result2 = 1;
+                    dropID = 1;
                 } else {
-                    result2 = 2;
+                    dropID = 2;
                 }
             }
         }
 
-        if (result2 == 1 && floor >= 569) {
-            result2 = 29;
+        if (dropID == 1 && floor >= 569) {
+            dropID = 29;
         }
-        if (result2 == 2 && floor >= 569) {
-            result2 = 30;
+        if (dropID == 2 && floor >= 569) {
+            dropID = 30;
         }
-        if (result2 == 1 || result2 == 29) {
+        if (dropID == 1 || dropID == 29) {
             if (floor >= (UnityEngine.Random.Range(0f, 1f) < 0.5 ? 899 : 849)) {
-                result2 = 31;
+                dropID = 31;
             }
         }
-        if (result2 == 2 || result2 == 30) {
+        if (dropID == 2 || dropID == 30) {
             if (floor >= (UnityEngine.Random.Range(0f, 1f) < 0.5 ? 899 : 849)) {
-                result2 = 32;
+                dropID = 32;
             }
         }
         if (floor >= 199) {
-            if (result2 == 1) {
-                if (getDataFromItemID(result2).lv >= 1000 && UnityEngine.Random.Range(0, 1f) < 0.3f) {
-                    result2 = 29;
+            if (dropID == 1) {
+                if (getDataFromItemID(dropID).lv >= 1000 && UnityEngine.Random.Range(0, 1f) < 0.3f) {
+                    dropID = 29;
                 }
-            } else if (result2 == 2) {
-                if (getDataFromItemID(result2).lv >= 1000 && UnityEngine.Random.Range(0, 1f) < 0.3f) {
-                    result2 = 30;
+            } else if (dropID == 2) {
+                if (getDataFromItemID(dropID).lv >= 1000 && UnityEngine.Random.Range(0, 1f) < 0.3f) {
+                    dropID = 30;
                 }
             }
         }
 
-        addParameter2 = dataItem.param[result2];
+        addParameter2 = dataItem.param[dropID];
         if (addParameter2.max != 0) {
-            if (itemIDLV[result2 + itemCheck] >= addParameter2.max) {
+            if (itemIDLV[dropID + itemCheck] >= addParameter2.max) {
                 if (UnityEngine.Random.Range(0, 1f) < 0.3f) {
-                    result2 = 1;
+                    dropID = 1;
                 } else {
-                    result2 = 2;
+                    dropID = 2;
                 }
             }
         }
         // Item 46 is never dropped here; it is only raised from the reset count in Start. The
         // re-roll repeats until something else comes up.
-        if (result2 == 46) {
+        if (dropID == 46) {
             while (true) {
-                result2 = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand * 0.99f))];
-                if (result2 != 46) {
+                dropID = number[maxedCount + (int)((count - maxedCount) * UnityEngine.Random.Range(0f, randomRand * 0.99f))];
+                if (dropID != 46) {
                     break;
                 }
             }
         }
-        getItem_LvUpItem(result2);
-        return getDataFromItemID(result2);
+        getItem_LvUpItem(dropID);
+        return getDataFromItemID(dropID);
     }
 
     void notGetItem(int itemID, bool notAllItemUpdate = false) {
@@ -974,8 +973,7 @@ public class KakeraParameMane : MonoBehaviour {
     }
 
     public int getSort_syuruiFromGet(int listContentID) {
-        int result = this.itemID_Syurui[listContentID];
-        return result;
+        return itemID_Syurui[listContentID];
     }
 
     public ItemParame getData(int listContentID) {

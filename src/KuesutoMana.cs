@@ -7,8 +7,8 @@ public class KuesutoMana : MonoBehaviour {
 	public KuestHousyuBlock[] kuestHousyuBlockA;
 	public KuestWindow kuestWindowC;
 
-	double[] keO12;
-	float eefi;
+	double[] kuestState;
+	float checkTime;
 	
 	public bool kuestuStartMati;
 	int kuestGetCrystal;
@@ -35,30 +35,30 @@ public class KuesutoMana : MonoBehaviour {
 		// The quest state lives in one 12-slot array: 0 crystals earned, 1 start count, 2 best
 		// quest floor, 3 active flag, 4 start time, 5 last clock check, 6 length in seconds, 7
 		// floor reached in this quest.
-		keO12= ES2Load.LoadDoubleArray (12,"kuesutoOn");
+		kuestState= ES2Load.LoadDoubleArray (12,"kuesutoOn");
 		// A last slot of -1 marks data already in the array layout; anything else is migrated once
 		// from the older separate keys and the quest is reset to inactive.
-		if (keO12 [keO12.Length - 1] == -1) {
+		if (kuestState [kuestState.Length - 1] == -1) {
 		} else {
-			for(int i=0;i<keO12.Length;i++) {
-				keO12 [i] = -1;
+			for(int i=0;i<kuestState.Length;i++) {
+				kuestState [i] = -1;
 			}
 			
 			kuestGetCrystal=ES2Load.LoadInt(0,"kuestGetCrystal");
-			keO12 [0] = kuestGetCrystal;
+			kuestState [0] = kuestGetCrystal;
 			
 			kueStartTimes=ES2Load.LoadInt(0,"kueStartTimes");
-			keO12 [1] =kueStartTimes;
+			kuestState [1] =kueStartTimes;
 			
 			kuesutoBestFloorSum=ES2Load.LoadInt(0,"kuesutoBestFloorSum2");
-			keO12 [2] = kuesutoBestFloorSum;
+			kuestState [2] = kuesutoBestFloorSum;
 			
 			kuesutoOn=false;
-			keO12 [3] = 0;
-			keO12 [4] = 0;
-			keO12 [5] = 0;
-			keO12 [6] = 0;
-			keO12 [7] = 0;
+			kuestState [3] = 0;
+			kuestState [4] = 0;
+			kuestState [5] = 0;
+			kuestState [6] = 0;
+			kuestState [7] = 0;
 			saveKeO12();
 		}
 		
@@ -93,13 +93,13 @@ public class KuesutoMana : MonoBehaviour {
 	}
 
 	void setKeO12(int set,double num){
-		keO12 [set] = num;
+		kuestState [set] = num;
 	}
 	void saveKeO12(){
-		ES2Load.Save (keO12, "kuesutoOn");
+		ES2Load.Save (kuestState, "kuesutoOn");
 	}
 	double getKeO12(int setnum){
-		return keO12 [setnum];
+		return kuestState [setnum];
 	}
 
 	// Update is called once per frame
@@ -107,10 +107,10 @@ public class KuesutoMana : MonoBehaviour {
 
 		if(kuesutoOn==false){return;}
 
-		eefi+=Time.deltaTime;
+		checkTime+=Time.deltaTime;
 		// Clock and floor checks run twice a second, not every frame.
-		if(eefi>=0.5f){
-			eefi=0f;
+		if(checkTime>=0.5f){
+			checkTime=0f;
 			double nowTime = mainC.mainParaMana.getNowTime ();
 			double sa = nowTime - kuestStartTime;
 			// A clock that moved backwards since the last check ends the quest at once with code
@@ -176,18 +176,18 @@ public class KuesutoMana : MonoBehaviour {
 	void checkFloor(){
 		int max = 50; 
 		int growON = 0;
-		int segafloor = mainC.myMana.bestFloor;
-		if (segafloor > kuesutoBestFloor) {
-			kuesutoBestFloor=segafloor;
+		int bestFloor = mainC.myMana.bestFloor;
+		if (bestFloor > kuesutoBestFloor) {
+			kuesutoBestFloor=bestFloor;
 		}
-		if(kuesutoBestFloor>segafloor){
-			segafloor=kuesutoBestFloor;
+		if(kuesutoBestFloor>bestFloor){
+			bestFloor=kuesutoBestFloor;
 		}
 		// Advances from the last reached milestone rather than from 0; the -1 start is clamped to
 		// 0. The list holds 50 entries; rows past the last milestone are hidden below.
 		for (int n=getFloorListID;n<max;n++) {
 			if(n<0){n=0;}
-			if(segafloor>=kuriaLine[n]){
+			if(bestFloor>=kuriaLine[n]){
 						getFloorListID=n;
 			}else{
 				break;
@@ -234,9 +234,9 @@ public class KuesutoMana : MonoBehaviour {
 								}
 
 						}
-						int[] ggg=getHousyuTimes();
+						int[] housyuTimes=getHousyuTimes();
 						for (int n=0; n<2; n++) {
-								kuestWindowC.getNum[n].text= "x"+ggg[n];
+								kuestWindowC.getNum[n].text= "x"+housyuTimes[n];
 						}
 				}
 	}
@@ -247,13 +247,13 @@ public class KuesutoMana : MonoBehaviour {
 	/// </summary>
 	int []getHousyuTimes(){
 		int max = 50; 
-		int barber = mainC.myMana.bestFloor;
-		if (kuesutoBestFloor > barber) {
-			barber=kuesutoBestFloor;
+		int bestFloor = mainC.myMana.bestFloor;
+		if (kuesutoBestFloor > bestFloor) {
+			bestFloor=kuesutoBestFloor;
 		}
 		int[] return_housyu=new int[4];
 		for (int n=0;n<max;n++) {
-			if(barber>=kuriaLine[n]){
+			if(bestFloor>=kuriaLine[n]){
 				return_housyu[0]+=housyuKurisutaru[n];
 				return_housyu[1]+=housyuRedTkarabakoTimes[n];
 			}else{
@@ -277,12 +277,12 @@ public class KuesutoMana : MonoBehaviour {
 		setKeO12 (0, kuestGetCrystal);
 		
 		int max = 50; 
-		int barber = mainC.myMana.bestFloor;
-		if (kuesutoBestFloor > barber) {
-						barber=kuesutoBestFloor;
+		int bestFloor = mainC.myMana.bestFloor;
+		if (kuesutoBestFloor > bestFloor) {
+						bestFloor=kuesutoBestFloor;
 		}
 		for (int n=0;n<max;n++) {
-			if(barber>=kuriaLine[n]){
+			if(bestFloor>=kuriaLine[n]){
 				int tkarabakoKazu=housyuRedTkarabakoTimes[n];
 				// Each reached milestone adds its item count, all at one floor level taken one
 				// lower than the shown value.
@@ -370,13 +370,13 @@ public class KuesutoMana : MonoBehaviour {
 
 			// Every later gap is at least 50 floors, so milestones always rise.
 			for (int n=6; n<max; n++) {
-				float basuu = Random.Range (0f, 1f);
+				float r = Random.Range (0f, 1f);
 				int plusFloor = 90 + randm10 (bairitu10_3 + bairitu10_2) + randm10 (bairitu10_4 * 0.35f, bairitu10_4 * 0.7f);
-				if (basuu < 0.2f) {
+				if (r < 0.2f) {
 						plusFloor = 80 + randm10 (bairitu10_3 + bairitu10_2 + 4) + randm10 (bairitu10_4 * 0.35f, bairitu10_4 * 0.8f);
-				} else if(basuu < 0.5f) {
+				} else if(r < 0.5f) {
 					plusFloor = 60 + randm10 (bairitu10_3 + bairitu10_2+6) + randm10 (bairitu10_4 * 0.35f, bairitu10_4 * 0.8f);
-				}else if(basuu < 0.65f) {
+				}else if(r < 0.65f) {
 						plusFloor = 50 + randm10 (bairitu10_3 + bairitu10_2+8) + randm10 (bairitu10_4 * 0.35f, bairitu10_4 * 0.8f);
 				}
 				kuriaLine [n] = kuriaLine [n - 1] + plusFloor;
@@ -409,13 +409,13 @@ public class KuesutoMana : MonoBehaviour {
 				kuriaLine [3] + 40 + bairitu10_3 + randm10 (bairitu10_3 + bairitu10_2 + 7) + randm10 (bairitu10_4 * 0.6f, bairitu10_4 + 6);
 			
 			for (int n=5; n<max; n++) {
-				float basuu = Random.Range (0f, 1f);
+				float r = Random.Range (0f, 1f);
 				int plusFloor = 100 + randm10 (bairitu10_3 + bairitu10_2) + randm10 (bairitu10_4 * 0.3f, bairitu10_4 * 0.6f);
-				if (basuu < 0.2f) {
+				if (r < 0.2f) {
 					plusFloor = 80 + randm10 (bairitu10_3 + bairitu10_2 + 4) + randm10 (bairitu10_4 * 0.35f, bairitu10_4 * 0.75f);
-				} else if(basuu < 0.5f) {
+				} else if(r < 0.5f) {
 					plusFloor = 70 + randm10 (bairitu10_3 + bairitu10_2+6) + randm10 (bairitu10_4 * 0.35f, bairitu10_4 * 0.8f);
-				}else if(basuu < 0.65f) {
+				}else if(r < 0.65f) {
 					plusFloor = 60 + randm10 (bairitu10_3 + bairitu10_2+7) + randm10 (bairitu10_4 * 0.35f, bairitu10_4 * 0.8f);
 				}
 				kuriaLine [n] = kuriaLine [n - 1] + plusFloor;
@@ -437,11 +437,11 @@ public class KuesutoMana : MonoBehaviour {
 					kakuritu=1;
 			}
 
-			float basuu = Random.Range (0f, kakuritu);
-			if (basuu < 0.52) {
+			float r = Random.Range (0f, kakuritu);
+			if (r < 0.52) {
 				//クリスタル
 				housyuKurisutaru [n] = 1 + (int)Random.Range (0, kuriaLine[n] * 0.0032f);
-			} else if(basuu < 0.82) {
+			} else if(r < 0.82) {
 				housyuRedTkarabakoTimes [n] = 1+(int)Random.Range (0, kuriaLine[n] * 0.0065f);
 			}else {
 				housyuRedTkarabakoTimes [n] = 1+(int)Random.Range (0, kuriaLine[n] * 0.005f);
@@ -508,31 +508,31 @@ public class KuesutoMana : MonoBehaviour {
 	/// yields 0.
 	/// </summary>
 	int randm10(int max){
-		int casu = Random.Range (0, max+1);
-		casu = casu - (casu % 10);
-		if (casu < 0) {
+		int n = Random.Range (0, max+1);
+		n = n - (n % 10);
+		if (n < 0) {
 			return 0;		
 		}
-		return casu;
+		return n;
 	}
 	int randm10(int min,int max){
-		int casu = Random.Range (min, max+1);
-		casu = casu - (casu % 10);
-		if (casu < 0) {
+		int n = Random.Range (min, max+1);
+		n = n - (n % 10);
+		if (n < 0) {
 			return 0;		
 		}
-		return casu;
+		return n;
 	}
 	
 	int randm10(float minf,float maxf){
 		int min = (int)minf;
 		int max = (int)maxf;
-		int casu = Random.Range (min, max+1);
-		casu = casu - (casu % 10);
-		if (casu < 0) {
+		int n = Random.Range (min, max+1);
+		n = n - (n % 10);
+		if (n < 0) {
 			return 0;		
 		}
-		return casu;
+		return n;
 	}
 
 
@@ -550,16 +550,16 @@ public class KuesutoMana : MonoBehaviour {
 		kuestWindowC.setumei.text=L.g("新ダンジョンから10分後、n").Replace("[0]",(kuestMaxTime/60)+"");
 
 		// The template stays hidden; five copies are placed 92 units apart under the same parent.
-		GameObject ins = kuestHousyuBlock.gameObject;
-		ins.SetActive (false);
-		Vector3 gofirsttpos = ins.transform.localPosition;
+		GameObject blockObj = kuestHousyuBlock.gameObject;
+		blockObj.SetActive (false);
+		Vector3 gofirsttpos = blockObj.transform.localPosition;
 		// The rows of an earlier quest are replaced.
 		foreach (KuestHousyuBlock old in kuestHousyuBlockA) {Destroy (old.gameObject);}
 		kuestHousyuBlockA = new KuestHousyuBlock[5];
 		for (int n=0; n<5; n++) {
-			GameObject kumo = Instantiate (ins, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject kumo = Instantiate (blockObj, Vector3.zero, Quaternion.identity) as GameObject;
 			kumo.SetActive (true);
-			kumo.transform.SetParent (ins.transform.parent);
+			kumo.transform.SetParent (blockObj.transform.parent);
 			kumo.transform.localPosition = gofirsttpos;
 			kumo.transform.localScale = Vector3.one;
 			gofirsttpos.y -= 92;

@@ -560,18 +560,18 @@ public class ListSoldierContentMane : ExtendsListContentMane
         textPHP[listID].text = pHP;
 
 
-        string guru = "+" + L.Tani(t2.atk - t.atk);
+        string atkUp = "+" + L.Tani(t2.atk - t.atk);
 
         if (t.atk != t2.atk)
         {
-            guru = "<color=#66DDFF>" + guru + "</color>";
+            atkUp = "<color=#66DDFF>" + atkUp + "</color>";
         }
         else
         {
-            guru = "<color=#FFFFFF>" + guru + "</color>";
+            atkUp = "<color=#FFFFFF>" + atkUp + "</color>";
         }
 
-        textPATK[listID].text = guru;
+        textPATK[listID].text = atkUp;
 
 
 

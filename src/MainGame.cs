@@ -306,8 +306,8 @@ public class MainGame : MonoBehaviour{
 		// lower edge is 21 above the bottom.
 		float kyoukaiy = 21 * (s*3.524f-2.524f) + ky;
 		if(kyoukaiy>mPos.y){return false;}
-		float meirioku = 361*(s*1.14f-0.14f) + ky;
-		if(meirioku<mPos.y || !mainUIC.mainList.activeInHierarchy){
+		float listTop = 361*(s*1.14f-0.14f) + ky;
+		if(listTop<mPos.y || !mainUIC.mainList.activeInHierarchy){
 			return true;
 		}
 		return false;
@@ -320,8 +320,8 @@ public class MainGame : MonoBehaviour{
 		float ky = gameCamera.ViewportToWorldPoint (Vector3.zero).y;
 		float kyoukaiy = 21 * (s*3.524f-2.524f) + ky;
 		if(kyoukaiy>mPos.y){return false;}
-		float meirioku = 361*(s*1.14f-0.14f) + ky;
-		if(meirioku>=mPos.y){
+		float listTop = 361*(s*1.14f-0.14f) + ky;
+		if(listTop>=mPos.y){
 			return true;
 		}
 		return false;

@@ -224,11 +224,11 @@ public const string currentVar = "1.4.6";
 		// the best floor.
 		coin = ES2Load.LoadDouble (0, "coin", true, -999999);
 		coinGALBETIA.set (coin);
-		int bfoDate = getSaveBfo25_4 ();
-		if (bfoDate == -1)
+		int crystal = getSaveBfo25_4 ();
+		if (crystal == -1)
 		{
-			bfoDate = ES2Load.LoadInt (0, "crystal");
-			mainC.myMana.setSaveBfo25 (4, bfoDate);
+			crystal = ES2Load.LoadInt (0, "crystal");
+			mainC.myMana.setSaveBfo25 (4, crystal);
 		} else {
 		}
 
@@ -347,8 +347,8 @@ public const string currentVar = "1.4.6";
 
 		mainGaUIC.setCoin (coin);
 
-		int bfoDate = getSaveBfo25_4 ();
-		mainGaUIC.setCrystal (bfoDate);
+		int crystal = getSaveBfo25_4 ();
+		mainGaUIC.setCrystal (crystal);
 
 
 
@@ -412,8 +412,7 @@ public const string currentVar = "1.4.6";
 
 	int getSaveBfo25_4()
 	{
-		int bfoDate = mainC.myMana.getBfo25 (4);
-		return bfoDate;
+		return mainC.myMana.getBfo25 (4);
 	}
 
 	public string getOutID()
@@ -879,8 +878,8 @@ public const string currentVar = "1.4.6";
 
 	public void setCrystalP(int t, int storeID = -1, string orderID_iosReceipt = "")
 	{
-		int bfoDate = getSaveBfo25_4 ();
-		bfoDate += t;
+		int crystal = getSaveBfo25_4 ();
+		crystal += t;
 		// Only spending without a store ID counts as window use and triggers a usage report in 5
 		// seconds.
 		if (t < 0 && storeID == -1) {
@@ -888,9 +887,9 @@ public const string currentVar = "1.4.6";
 			ES2.Save (useCrystal, "useCrystal");
 			updateShopWriteUseCrystalInfo = 5;
 		}
-		mainGaUIC.setCrystal (bfoDate);
+		mainGaUIC.setCrystal (crystal);
 
-		mainC.myMana.setSaveBfo25 (4, bfoDate);
+		mainC.myMana.setSaveBfo25 (4, crystal);
 		// The crystal count now lives in bfo25 slot 4, and the old key is zeroed.
 		ES2Load.Save (0, "crystal");
 		if (storeID != -1) {
@@ -901,8 +900,8 @@ public const string currentVar = "1.4.6";
 	}
 	public bool crystalIsUP(int t)
 	{
-		int bfoDate = getSaveBfo25_4 ();
-		if (bfoDate >= t) {
+		int crystal = getSaveBfo25_4 ();
+		if (crystal >= t) {
 			return true;
 		} else {
 			return false;
@@ -967,7 +966,7 @@ public const string currentVar = "1.4.6";
 	void gameReset()
 	{
 		// A new run starts with coins equal to the floor of item parameter 36.
-		coin = System.Math.Floor((double)kakeraParaMana.getPara (36));
+		coin = System.Math.Floor(kakeraParaMana.getPara (36));
 		mainGaUIC.setCoin (coin);
 
 

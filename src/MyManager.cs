@@ -119,8 +119,7 @@ public class MyManager : MonoBehaviour {
 		
 		item33DouziSyoukan	= (int)kakeraParaMana.getPara(33,0);
 		
-		float zzz	= kakeraParaMana.getPara(40,0) * 0.01f;
-		mazinKakuritu 	= zzz;
+		mazinKakuritu 	= kakeraParaMana.getPara(40,0) * 0.01f;
 		item41MazinMukouDame	= (int)kakeraParaMana.getPara(41,0);
 		
 		item42Wapu	= kakeraParaMana.getPara(42,0) * 0.01f;
@@ -470,10 +469,10 @@ print("skillWapuOnFunc");
 	public void makeMy(Vector3 mPos,double hp = 0, double atk = 0,bool se = false){
 		int t = heroOkTimes + item33DouziSyoukan;
 		if(skillHeroMutekiOn){t+=skillHeroMutekiZoukaDouzisyoukansu; }
-		float yo = mPos.y % 128;
+		float floorY = mPos.y % 128;
 		// A touch high within a floor is pulled down to about 50 units above the floor base.
 		// Example: y 200 gives remainder 72 and a new y of 176.
-		if(yo > 48 && hp == 0)
+		if(floorY > 48 && hp == 0)
 			mPos.y -= (mPos.y%128)-48-2;
 		
 		int floorNumm = (int)(mPos.y / 128);

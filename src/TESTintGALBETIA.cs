@@ -37,7 +37,7 @@ public class TESTintGALBETIA : MonoBehaviour
 
                 // Random.Range with int arguments excludes the upper bound, so the codes are 0 to
                 // 12. Codes 0-2 add cmes (3 in 13), 3-6 multiply by cmes, 7-8 double the value,
-                // 9-10 add ddd and 11-12 subtract ddd.
+                // 9-10 add startValue and 11-12 subtract startValue.
                 ckeisan[i] = (int)Random.Range(0, 13);
                 if (ckeisan[i] <= 2)
                 {
@@ -57,34 +57,34 @@ public class TESTintGALBETIA : MonoBehaviour
                 }
                 else
                 {
-                    cmes[i] = (double)Random.Range(0.01f, 0.1f);
+                    cmes[i] = Random.Range(0.01f, 0.1f);
                 }
             }
 
             double ans_double = 0;
 
-            // The int overload of Random.Range gives 0 to 99, so ddd is a multiple of 100 from 0
+            // The int overload of Random.Range gives 0 to 99, so startValue is a multiple of 100 from 0
             // to 9900. It is the fixed step for codes 9 to 12 in every loop.
-            double ddd = Random.Range(0, 100) * 100;
+            double startValue = Random.Range(0, 100) * 100;
 
             intGALBETIA inttk = new intGALBETIA();
             intGALBETIA inttkstart = new intGALBETIA();
-            inttkstart.set(ddd);
+            inttkstart.set(startValue);
 
 
             intGALBETIA2 inttk2 = new intGALBETIA2();
             intGALBETIA2 inttk2start = new intGALBETIA2();
-            inttk2start.set(ddd);
+            inttk2start.set(startValue);
 
 
             intGALBETIA4 inttk4 = new intGALBETIA4();
             intGALBETIA4 inttk4start = new intGALBETIA4();
-            inttk4start.set(ddd);
+            inttk4start.set(startValue);
 
-            string dddd = string.Empty;
+            string log = string.Empty;
 
 
-            dddd += " --------------------正常計算確認\n";
+            log += " --------------------正常計算確認\n";
             // Every run starts from 1, so all three number types see the same operation sequence
             // from the same value.
             ans_double = 1;
@@ -115,14 +115,14 @@ public class TESTintGALBETIA : MonoBehaviour
 
                 else if (ckeisan[i] <= 10)
                 {
-                    deb_n += ans_double + "+" + ddd + "=";
-                    ans_double += ddd;
+                    deb_n += ans_double + "+" + startValue + "=";
+                    ans_double += startValue;
                     deb_n += ans_double + "\n";
                 }
                 else
                 {
-                    deb_n += ans_double + "-" + ddd + "=";
-                    ans_double -= ddd;
+                    deb_n += ans_double + "-" + startValue + "=";
+                    ans_double -= startValue;
                     deb_n += ans_double + "\n";
                 }
 
@@ -141,7 +141,7 @@ public class TESTintGALBETIA : MonoBehaviour
 
             }
             print(ans_double + " " + (ans_double == double.NaN) + " " + double.IsNaN(ans_double));
-            dddd += ans_double + " \n\n";
+            log += ans_double + " \n\n";
 
             L.sde.text = "bbbddd " + System.Math.Log10(0) + " " + System.Math.Log10(0.1) + " " + System.Math.Log10(0.9) + " " + System.Math.Log10(1);
 
@@ -190,7 +190,7 @@ public class TESTintGALBETIA : MonoBehaviour
 
             }
             print(inttk.gettrace());
-            dddd += inttk.gettrace() + " \n\n";
+            log += inttk.gettrace() + " \n\n";
 
             inttk2.set(1);
             for (int i = 0; i < kaisuu; i++)
@@ -232,9 +232,9 @@ public class TESTintGALBETIA : MonoBehaviour
 
             }
             print(inttk2.gettrace());
-            dddd += inttk2.gettrace() + " \n\n";
+            log += inttk2.gettrace() + " \n\n";
 
-            L.sde.text = dddd;
+            L.sde.text = log;
 
 
 
@@ -242,18 +242,18 @@ public class TESTintGALBETIA : MonoBehaviour
             // on screen. Any exception from double.Parse is swallowed.
             try
             {
-                dddd += "0 " + ans_double + " \n";
-                L.sde.text = dddd;
-                dddd += "1 " + double.Parse(inttk.gettraceR()) + " \n";
-                L.sde.text = dddd;
-                dddd += "2 " + double.Parse(inttk2.gettraceR()) + " \n";
-                L.sde.text = dddd;
+                log += "0 " + ans_double + " \n";
+                L.sde.text = log;
+                log += "1 " + double.Parse(inttk.gettraceR()) + " \n";
+                L.sde.text = log;
+                log += "2 " + double.Parse(inttk2.gettraceR()) + " \n";
+                L.sde.text = log;
             }
             catch
             {
             }
 
-            dddd += " --------------------時間計測\n";
+            log += " --------------------時間計測\n";
 
             //1000回繰り返す、途中でオーバーフローでもエラーは無し
             float time;
@@ -279,16 +279,16 @@ public class TESTintGALBETIA : MonoBehaviour
                     }
                     else if (ckeisan[i] <= 10)
                     {
-                        ans_double += ddd;
+                        ans_double += startValue;
                     }
                     else
                     {
-                        ans_double -= ddd;
+                        ans_double -= startValue;
                     }
                 }
             }
             time = Time.realtimeSinceStartup - time;
-            dddd += "0:" + time.ToString("0.00000") + "\n";
+            log += "0:" + time.ToString("0.00000") + "\n";
 
             time = Time.realtimeSinceStartup;
             for (int l = 0; l < count; l++)
@@ -319,7 +319,7 @@ public class TESTintGALBETIA : MonoBehaviour
                 }
             }
             time = Time.realtimeSinceStartup - time;
-            dddd += "1:" + time.ToString("0.00000") + "\n";
+            log += "1:" + time.ToString("0.00000") + "\n";
 
             time = Time.realtimeSinceStartup;
             for (int l = 0; l < count; l++)
@@ -351,7 +351,7 @@ public class TESTintGALBETIA : MonoBehaviour
 
             }
             time = Time.realtimeSinceStartup - time;
-            dddd += "2:" + time.ToString("0.00000") + "\n";
+            log += "2:" + time.ToString("0.00000") + "\n";
 
 
             // The a0, a1 and a2 timings repeat the runs above and add one L.Tani call per
@@ -377,17 +377,17 @@ public class TESTintGALBETIA : MonoBehaviour
                     }
                     else if (ckeisan[i] <= 10)
                     {
-                        ans_double += ddd;
+                        ans_double += startValue;
                     }
                     else
                     {
-                        ans_double -= ddd;
+                        ans_double -= startValue;
                     }
                 }
                 L.Tani(ans_double);
             }
             time = Time.realtimeSinceStartup - time;
-            dddd += "a0:" + time.ToString("0.00000") + "\n";
+            log += "a0:" + time.ToString("0.00000") + "\n";
 
             time = Time.realtimeSinceStartup;
             for (int l = 0; l < count; l++)
@@ -419,7 +419,7 @@ public class TESTintGALBETIA : MonoBehaviour
                 L.Tani(inttk2.getD());
             }
             time = Time.realtimeSinceStartup - time;
-            dddd += "a1:" + time.ToString("0.00000") + "\n";
+            log += "a1:" + time.ToString("0.00000") + "\n";
 
             time = Time.realtimeSinceStartup;
             for (int l = 0; l < count; l++)
@@ -451,9 +451,9 @@ public class TESTintGALBETIA : MonoBehaviour
                 L.Tani(inttk2);
             }
             time = Time.realtimeSinceStartup - time;
-            dddd += "a2:" + time.ToString("0.00000") + "\n";
-            dddd += " --------------------\n";
-            L.sde.text = dddd;
+            log += "a2:" + time.ToString("0.00000") + "\n";
+            log += " --------------------\n";
+            L.sde.text = log;
 
             print(deb_n);
             print(deb_intGALBETIA);
@@ -557,15 +557,15 @@ public class intGALBETIA
         {
             // num has fewer than 15 digits, so zeros are folded back into num until the total
             // returns to 15 or zeroKETA reaches 0. For num = 100 and zeroKETA = 20: s = 23,
-            // chusito = 8, downLength = 12. The result is num = 1e14 and zeroKETA = 8.
+            // overKETA = 8, downLength = 12. The result is num = 1e14 and zeroKETA = 8.
             if (zeroKETA > 0)
             {
-                int chusito = s - activeLimit;
-                if (chusito < 0)//欲求よりも合計が短い
+                int overKETA = s - activeLimit;
+                if (overKETA < 0)//欲求よりも合計が短い
                 {
-                    chusito = 0;
+                    overKETA = 0;
                 }
-                int downLength = zeroKETA - chusito;
+                int downLength = zeroKETA - overKETA;
                 if (downLength > 0) //いつものやつ
                 {
                     num = num * pow10[downLength];
@@ -630,12 +630,12 @@ public class intGALBETIA
         {
             if (zeroKETA > 0)
             {
-                int chusito = s - activeLimit;
-                if (chusito < 0)//欲求よりも合計が短い
+                int overKETA = s - activeLimit;
+                if (overKETA < 0)//欲求よりも合計が短い
                 {
-                    chusito = 0;
+                    overKETA = 0;
                 }
-                int downLength = zeroKETA - chusito;
+                int downLength = zeroKETA - overKETA;
                 if (downLength > 0) //いつものやつ
                 {
                     num = num * pow10[downLength];
@@ -694,12 +694,12 @@ public class intGALBETIA
         {
             if (zeroKETA > 0)
             {
-                int chusito = s - activeLimit;
-                if (chusito < 0)//欲求よりも合計が短い
+                int overKETA = s - activeLimit;
+                if (overKETA < 0)//欲求よりも合計が短い
                 {
-                    chusito = 0;
+                    overKETA = 0;
                 }
-                int downLength = zeroKETA - chusito;
+                int downLength = zeroKETA - overKETA;
                 if (downLength > 0) //いつものやつ
                 {
                     num = num * pow10[downLength];
@@ -739,12 +739,12 @@ public class intGALBETIA
         {
             if (zeroKETA > 0)
             {
-                int chusito = s - activeLimit;
-                if (chusito < 0)//欲求よりも合計が短い
+                int overKETA = s - activeLimit;
+                if (overKETA < 0)//欲求よりも合計が短い
                 {
-                    chusito = 0;
+                    overKETA = 0;
                 }
-                int downLength = zeroKETA - chusito;
+                int downLength = zeroKETA - overKETA;
                 if (downLength > 0) //いつものやつ
                 {
                     num = num * pow10[downLength];
@@ -900,17 +900,17 @@ public class intGALBETIA3
         {
             int n = num != 0 ? (int)System.Math.Log10(num) + 1 : 0;
             int s = n + zeroKETA;
-            int chusito = s - activeLimit;
-            if (chusito < 0)//欲求よりも合計が短い
+            int overKETA = s - activeLimit;
+            if (overKETA < 0)//欲求よりも合計が短い
             {
-                chusito = 0;
+                overKETA = 0;
             }
-            int downLength = zeroKETA - chusito;
+            int downLength = zeroKETA - overKETA;
             if (downLength >= 1) //いつものやつ
             {
                 num = num * pow10[downLength];
             }
-            zeroKETA = chusito;
+            zeroKETA = overKETA;
             sumKETA = s;
         }
 
@@ -956,17 +956,17 @@ public class intGALBETIA3
         {
             int n = num != 0 ? (int)System.Math.Log10(num) + 1 : 0;
             int s = n + zeroKETA;
-            int chusito = s - activeLimit;
-            if (chusito < 0)//欲求よりも合計が短い
+            int overKETA = s - activeLimit;
+            if (overKETA < 0)//欲求よりも合計が短い
             {
-                chusito = 0;
+                overKETA = 0;
             }
-            int downLength = zeroKETA - chusito;
+            int downLength = zeroKETA - overKETA;
             if (downLength >= 1) //いつものやつ
             {
                 num = num * pow10[downLength];
             }
-            zeroKETA = chusito;
+            zeroKETA = overKETA;
             sumKETA = s;
         }
 
@@ -1010,17 +1010,17 @@ public class intGALBETIA3
         {
             int n = num != 0 ? (int)System.Math.Log10(num) + 1 : 0;
             int s = n + zeroKETA;
-            int chusito = s - activeLimit;
-            if (chusito < 0)//欲求よりも合計が短い
+            int overKETA = s - activeLimit;
+            if (overKETA < 0)//欲求よりも合計が短い
             {
-                chusito = 0;
+                overKETA = 0;
             }
-            int downLength = zeroKETA - chusito;
+            int downLength = zeroKETA - overKETA;
             if (downLength >= 1) //いつものやつ
             {
                 num = num * pow10[downLength];
             }
-            zeroKETA = chusito;
+            zeroKETA = overKETA;
             sumKETA = s;
         }
 
@@ -1053,17 +1053,17 @@ public class intGALBETIA3
         {
             int n = num != 0 ? (int)System.Math.Log10(num) + 1 : 0;
             int s = n + zeroKETA;
-            int chusito = s - activeLimit;
-            if (chusito < 0)//欲求よりも合計が短い
+            int overKETA = s - activeLimit;
+            if (overKETA < 0)//欲求よりも合計が短い
             {
-                chusito = 0;
+                overKETA = 0;
             }
-            int downLength = zeroKETA - chusito;
+            int downLength = zeroKETA - overKETA;
             if (downLength >= 1) //いつものやつ
             {
                 num = num * pow10[downLength];
             }
-            zeroKETA = chusito;
+            zeroKETA = overKETA;
             sumKETA = s;
         }
     }

@@ -37,12 +37,12 @@ public class UnityAdsScript: MonoBehaviour{
 	}
 
 	public bool getIsReady(){
-		bool rett = Advertisement.IsReady(zoneID);
-		if(!rett){
+		bool ready = Advertisement.IsReady(zoneID);
+		if(!ready){
 			// A placement that is not ready prompts another initialization attempt.
 			initIDFunc();
 		}
-		return rett;
+		return ready;
 	}
 
 	// This function spawns the Ad

@@ -330,20 +330,20 @@ public class WindowUIMana : MonoBehaviour {
 			kuesutoStartButton.text=L.g("開始");
 		}else if(kuesutoStartMode==3){
 			kuesutoStartTitle.text=L.g("クエスト");
-			string houRengo="";
+			string housyuStr="";
 			// kuestuHousyu must hold at least two entries when mode is 3: index 0 is crystals and
 			// index 1 is items. A count of 1 leaves the number out, so the line reads as a single
 			// item.
 			if(kuestuHousyu[0]!=0){
-				houRengo+=L.g("[0]クリスタルを獲得").Replace("[0]",kuestuHousyu[0]==1?"":kuestuHousyu[0]+"");
+				housyuStr+=L.g("[0]クリスタルを獲得").Replace("[0]",kuestuHousyu[0]==1?"":kuestuHousyu[0]+"");
 				}
 			if(kuestuHousyu[1]!=0){
-				if(houRengo!=""){
-					houRengo+="\n";
+				if(housyuStr!=""){
+					housyuStr+="\n";
 					}
-				houRengo+=L.g("[0]アイテムを獲得").Replace("[0]",kuestuHousyu[1]==1?"":kuestuHousyu[1]+"");
+				housyuStr+=L.g("[0]アイテムを獲得").Replace("[0]",kuestuHousyu[1]==1?"":kuestuHousyu[1]+"");
 				}
-			kuesutoStartSetumei.text=L.g("クエストが終了し") +"\n"+houRengo;
+			kuesutoStartSetumei.text=L.g("クエストが終了し") +"\n"+housyuStr;
 			kuesutoStartButton.text=L.g("はい");
 			}
 		}
