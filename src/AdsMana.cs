@@ -1,6 +1,5 @@
 using UnityEngine;
 using NendUnityPlugin.AD;
-using GoogleMobileAds.Api;
 using UnityEngine.UI;
 
 public class AdsMana : MonoBehaviour {

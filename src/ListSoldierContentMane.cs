@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Tween;
-using ActiveUtils;
 
 /// <summary>
 /// 兵士強化リスト

@@ -80,14 +80,3 @@ namespace NendUnityPlugin.AD
 	}
 }
 
-// GoogleMobileAds.Api (AdsMana) and ActiveUtils (ListSoldierContentMane): the game imports the
-// namespaces and uses nothing of them; a namespace exists in a compiled library only through a type.
-namespace GoogleMobileAds.Api
-{
-	public static class NamespaceMarker { }
-}
-
-namespace ActiveUtils
-{
-	public static class NamespaceMarker { }
-}
