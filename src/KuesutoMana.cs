@@ -59,29 +59,29 @@ public class KuesutoMana : MonoBehaviour {
 			kuestState [5] = 0;
 			kuestState [6] = 0;
 			kuestState [7] = 0;
-			saveKeO12();
+			saveKuestState();
 		}
 		
 		// Runs on both paths, so fields always come from the array after any migration.
-		kuestGetCrystal = (int)getKeO12 (0);
-		kueStartTimes = (int)getKeO12 (1);
-		kuesutoBestFloorSum = (int)getKeO12 (2);
-		if (getKeO12 (3) > 0) {
+		kuestGetCrystal = (int)getKuestState (0);
+		kueStartTimes = (int)getKuestState (1);
+		kuesutoBestFloorSum = (int)getKuestState (2);
+		if (getKuestState (3) > 0) {
 						kuesutoOn = true;
 				} else {
 						kuesutoOn = false;
 				}
 		if (kuesutoOn) {
-						kuestStartTime = getKeO12 (4);
-						kuesutoChTime = getKeO12 (5);
-						kuestMaxTime = (int)getKeO12 (6);
+						kuestStartTime = getKuestState (4);
+						kuesutoChTime = getKuestState (5);
+						kuestMaxTime = (int)getKuestState (6);
 						// The reward tables are only loaded for an active quest; while inactive
 						// they stay null and checkFloor must not run.
 						kuriaLine = ES2Load.LoadIntArray (0, "kuriaLine");
 						housyuRedTkarabakoFloor = ES2Load.LoadIntArray (0, "housyuRedTkarabakoFloor");
 						housyuRedTkarabakoTimes = ES2Load.LoadIntArray (0, "housyuRedTkarabakoTimes");
 						housyuKurisutaru = ES2Load.LoadIntArray (0, "housyuKurisutaru");
-						kuesutoBestFloor = (int)getKeO12 (7);
+						kuesutoBestFloor = (int)getKuestState (7);
 						loadKuest();
 				} else {
 				}
@@ -92,13 +92,13 @@ public class KuesutoMana : MonoBehaviour {
 		}
 	}
 
-	void setKeO12(int set,double num){
+	void setKuestState(int set,double num){
 		kuestState [set] = num;
 	}
-	void saveKeO12(){
+	void saveKuestState(){
 		ES2Load.Save (kuestState, "kuesutoOn");
 	}
-	double getKeO12(int setnum){
+	double getKuestState(int setnum){
 		return kuestState [setnum];
 	}
 
@@ -134,9 +134,9 @@ public class KuesutoMana : MonoBehaviour {
 
 	public void save(){
 		if (kuesutoOn) {
-				setKeO12 (5, kuesutoChTime);
-				setKeO12 (7,kuesutoBestFloor);
-				saveKeO12();
+				setKuestState (5, kuesutoChTime);
+				setKuestState (7,kuesutoBestFloor);
+				saveKuestState();
 		}
 	}
 
@@ -274,7 +274,7 @@ public class KuesutoMana : MonoBehaviour {
 
 		mainC.mainParaMana.setCrystalP (return_housyu_bakuhatu [0], -1, string.Empty);
 		kuestGetCrystal += return_housyu_bakuhatu [0];
-		setKeO12 (0, kuestGetCrystal);
+		setKuestState (0, kuestGetCrystal);
 		
 		int max = 50; 
 		int bestFloor = mainC.myMana.bestFloor;
@@ -300,11 +300,11 @@ public class KuesutoMana : MonoBehaviour {
 		if (kuesutoBestFloor > kuesutoBestFloorSum) {
 						kuesutoBestFloorSum = kuesutoBestFloor;
 				} 
-		setKeO12 (2, kuesutoBestFloorSum);
+		setKuestState (2, kuesutoBestFloorSum);
 
 		kuesutoOn = false;
-		setKeO12 (3, kuesutoOn?1:0);
-		saveKeO12();
+		setKuestState (3, kuesutoOn?1:0);
+		saveKuestState();
 
 		closeKuestWindow ();
 		mainC.mainUIC.windowUIMana.kuesutoStartWindowStart (3,10,return_housyu_bakuhatu);
@@ -486,12 +486,12 @@ public class KuesutoMana : MonoBehaviour {
 		settingKuestWindow ();
 		checkFloor ();
 
-		setKeO12 (7, kuesutoBestFloor);
-		setKeO12 (1, kueStartTimes);
-		setKeO12 (3, kuesutoOn?1:0);
-		setKeO12 (4, kuestStartTime);
-		setKeO12 (6, kuestMaxTime);
-		saveKeO12 ();
+		setKuestState (7, kuesutoBestFloor);
+		setKuestState (1, kueStartTimes);
+		setKuestState (3, kuesutoOn?1:0);
+		setKuestState (4, kuestStartTime);
+		setKuestState (6, kuestMaxTime);
+		saveKuestState ();
 		// The tables are saved apart from the 12-slot array and are read back only while slot 3 is
 		// set.
 		ES2.Save<int>(kuriaLine, "kuriaLine");
