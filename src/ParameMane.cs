@@ -976,21 +976,21 @@ public class ParameMane : MonoBehaviour {
         SkillParame s1010 = getSkillParame(10);
 
         // 装備引き継ぎ施策
-        float saiyouki1 = 1 + kakeraParaMana.getPara(1) * 0.01f + kakeraParaMana.getPara(21 + 8) * 0.01f + kakeraParaMana.getPara(21 + 10) * 0.01f;
-        float saiyouki2 = 1 + kakeraParaMana.getPara(2) * 0.01f + kakeraParaMana.getPara(21 + 9) * 0.01f + kakeraParaMana.getPara(21 + 11) * 0.01f;
-        float saiyouki5 = kakeraParaMana.getPara(46);
-        float saiyouki21 = 1 - kakeraParaMana.getPara(21) * 0.01f;
+        float hpItemSc = 1 + kakeraParaMana.getPara(1) * 0.01f + kakeraParaMana.getPara(21 + 8) * 0.01f + kakeraParaMana.getPara(21 + 10) * 0.01f;
+        float atkItemSc = 1 + kakeraParaMana.getPara(2) * 0.01f + kakeraParaMana.getPara(21 + 9) * 0.01f + kakeraParaMana.getPara(21 + 11) * 0.01f;
+        float atkItemPlus = kakeraParaMana.getPara(46);
+        float costItemSc = 1 - kakeraParaMana.getPara(21) * 0.01f;
 
         // 全体共通バフ
         float plus3 = 1 + kakeraParaMana.getPara(3) * 0.01f;
 
-        dp.hp = i1 * i57 * saiyouki1;
+        dp.hp = i1 * i57 * hpItemSc;
         // Fame adds a share of the summed ally attack (allatk), so the allies must be computed
         // first; setMyPrameStat rebuilds the hero after summing.
-        dp.atk = (i3 + saiyouki5) * i58 * saiyouki2 + allatk * s1010.i1 * 0.01f;
+        dp.atk = (i3 + atkItemPlus) * i58 * atkItemSc + allatk * s1010.i1 * 0.01f;
         dp.speed = i2 * plus3;
         // The cost is floored to whole coins after the item discount.
-        dp.coinNextCost = Math.Floor(i5 * saiyouki21);//据え置き
+        dp.coinNextCost = Math.Floor(i5 * costItemSc);//据え置き
 
         return dp;
     }
@@ -1175,36 +1175,36 @@ public class ParameMane : MonoBehaviour {
         float i410 = 1 - s410.i1 * 0.01f;
 
         // 装備引き継ぎ施策
-        float saiyouki1 = 1 + kakeraParaMana.getPara(1) * 0.01f + kakeraParaMana.getPara(21 + 8) * 0.01f + kakeraParaMana.getPara(21 + 10) * 0.01f;
-        float saiyouki2 = 1 + kakeraParaMana.getPara(2) * 0.01f + kakeraParaMana.getPara(21 + 9) * 0.01f + kakeraParaMana.getPara(21 + 11) * 0.01f;
-        float saiyouki5 = kakeraParaMana.getPara(46);
-        float saiyouki6 = 1 + kakeraParaMana.getPara(34) * 0.01f;
-        float saiyouki7 = 1 + kakeraParaMana.getPara(35) * 0.01f;
-        float saiyouki8 = 1 + kakeraParaMana.getPara(37) * 0.01f;
-        float saiyouki9 = 1 + kakeraParaMana.getPara(38) * 0.01f;
-        // These item boosts count only for allies whose next level is 1000 or more (6 and 7) and
-        // 10000 or more (8 and 9).
+        float hpItemSc = 1 + kakeraParaMana.getPara(1) * 0.01f + kakeraParaMana.getPara(21 + 8) * 0.01f + kakeraParaMana.getPara(21 + 10) * 0.01f;
+        float atkItemSc = 1 + kakeraParaMana.getPara(2) * 0.01f + kakeraParaMana.getPara(21 + 9) * 0.01f + kakeraParaMana.getPara(21 + 11) * 0.01f;
+        float atkItemPlus = kakeraParaMana.getPara(46);
+        float hpItem34Sc = 1 + kakeraParaMana.getPara(34) * 0.01f;
+        float atkItem35Sc = 1 + kakeraParaMana.getPara(35) * 0.01f;
+        float hpItem37Sc = 1 + kakeraParaMana.getPara(37) * 0.01f;
+        float atkItem38Sc = 1 + kakeraParaMana.getPara(38) * 0.01f;
+        // These item boosts count only for allies whose next level is 1000 or more (items 34 and
+        // 35) and 10000 or more (items 37 and 38).
         if(addLv < 1000) {
-            saiyouki6 = saiyouki7 = 1;
+            hpItem34Sc = atkItem35Sc = 1;
         }
         if (addLv < 10000) {
-            saiyouki8 = saiyouki9 = 1;
+            hpItem37Sc = atkItem38Sc = 1;
         }
-        float saiyouki22 = 1 - kakeraParaMana.getPara(22) * 0.01f;
+        float costItemSc = 1 - kakeraParaMana.getPara(22) * 0.01f;
 
         // 全体共通バフ
         float plus3 = kakeraParaMana.getPara(3);
         float plus4 = 1 - kakeraParaMana.getPara(4) * 0.01f;
 
-        dp.hp = i1 * i57 * saiyouki1 * saiyouki6 * saiyouki8;
-        dp.atk = (i5 + saiyouki5) * i58 * saiyouki2 * saiyouki7 * saiyouki9;
+        dp.hp = i1 * i57 * hpItemSc * hpItem34Sc * hpItem37Sc;
+        dp.atk = (i5 + atkItemPlus) * i58 * atkItemSc * atkItem35Sc * atkItem38Sc;
         dp.speed = i3 + plus3;
         dp.addTime = i4 * i410 * plus4;
         // After every reduction the spawn interval never drops below 0.5 seconds.
         if (dp.addTime < 0.5f) {
             dp.addTime = 0.5f;
         }
-        dp.coinNextCost = System.Math.Floor(i8 * saiyouki22);
+        dp.coinNextCost = System.Math.Floor(i8 * costItemSc);
 
         return dp;
     }
