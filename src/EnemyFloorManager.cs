@@ -688,8 +688,7 @@ public class EnemyFloorManager : MonoBehaviour {
 			enemyDropItemGetSum+=enemyDropItemGetInfo[i1];
 		}
 
-		int ibfa25=0;
-		mainC.myMana.setSaveBfo25(1,ibfa25);
+		mainC.myMana.setSaveBfo25(1,0);
 
 		// Per-run counters (even indexes) are moved into the totals (odd indexes) and cleared.
 		eneD[1]+=eneD[0];

@@ -77,11 +77,11 @@ public class EnemyGraMane : MonoBehaviour {
 				enemyGraDataB[monsPlus][fi] = GetSprite("SpritesPacker/", monsE);
 			}
 
-			int[] evervals = new int[2];
-			evervals[0] = dataEnemy.param[monsPlus].Every1;
-			evervals[1] = dataEnemy.param[monsPlus].Every2;
+			int[] everyFloors = new int[2];
+			everyFloors[0] = dataEnemy.param[monsPlus].Every1;
+			everyFloors[1] = dataEnemy.param[monsPlus].Every2;
 			for(int fo = 0; fo < 2; fo++){
-				int every = evervals[fo];
+				int every = everyFloors[fo];
 				if(every == -1){
 					break;
 				}
