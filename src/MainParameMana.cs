@@ -392,7 +392,8 @@ public const string currentVar = "1.4.6";
 			MIDNotGet_ReGetTime += Time.deltaTime;
 			if (MIDNotGet_ReGetTime > 15)
 			{
-				// A request that got no answer, or a -2 that a save of all slots kept, is sent again.
+				// A request that got no answer, or a -2 that a save of all slots kept, is sent
+				// again.
 				if (getPto15 (2) == -2) setPto15notSave (2, -1);
 				getMID ();
 				MIDNotGet_ReGetTime = 0;

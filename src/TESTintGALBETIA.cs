@@ -63,8 +63,8 @@ public class TESTintGALBETIA : MonoBehaviour
 
             double ans_double = 0;
 
-            // The int overload of Random.Range gives 0 to 99, so startValue is a multiple of 100 from 0
-            // to 9900. It is the fixed step for codes 9 to 12 in every loop.
+            // The int overload of Random.Range gives 0 to 99, so startValue is a multiple of 100
+            // from 0 to 9900. It is the fixed step for codes 9 to 12 in every loop.
             double startValue = Random.Range(0, 100) * 100;
 
             intGALBETIA inttk = new intGALBETIA();

@@ -121,7 +121,8 @@ public class intGALBETIA4 {
 		double pnum=p.num;
 
 		// Difference in zero counts; an operand more than keisanLimit powers smaller is ignored
-		// entirely rather than scaled, and one more than keisanLimit powers larger replaces this value.
+		// entirely rather than scaled, and one more than keisanLimit powers larger replaces this
+		// value.
 		int sa = p.zeroKETA - zeroKETA;
 
 		if (sa >= 0) {

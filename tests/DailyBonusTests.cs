@@ -29,8 +29,7 @@ public class DailyBonusTests
 	public void ANewDayGrantsCrystalsTheSameDayAndOfflineAreRefused()
 	{
 		// A save past the tutorial (one rebirth).
-		string save = Play.Save(1);
-		ES2.Save(1, "resetTimes");
+		string save = Play.Save(1, resetTimes: 1);
 		try
 		{
 			Host h = Day(save, 2);
@@ -62,8 +61,7 @@ public class DailyBonusTests
 	[Fact]
 	public void AServerWithNoClockLeavesTheBonusToThisMachinesClockAndTheClaimRefused()
 	{
-		string save = Play.Save(1);
-		ES2.Save(1, "resetTimes");
+		string save = Play.Save(1, resetTimes: 1);
 		Play.Server.NoClock = true;
 		try
 		{

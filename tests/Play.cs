@@ -33,10 +33,10 @@ static class Play
 
 	/// <summary>
 	/// A save a player could have: the best floor and crystals (MyManager's bfo25), and if given the
-	/// hero skill levels, one item held at level 1 and the coins. Application.persistentDataPath is
-	/// left on it, so a test can write more.
+	/// hero skill levels, one item held at level 1, the coins and the rebirths.
+	/// Application.persistentDataPath is left on it, so a test can write more.
 	/// </summary>
-	public static string Save(int bestFloor, int crystals = 0, int[] skills = null, int item = -1, double coin = -1)
+	public static string Save(int bestFloor, int crystals = 0, int[] skills = null, int item = -1, double coin = -1, int resetTimes = 0)
 	{
 		string save = NewSave();
 		Application.persistentDataPath = save;
@@ -45,6 +45,7 @@ static class Play
 		ES2.Save(floors, "bestFloor");
 		if (skills != null) ES2.Save(skills, "heroSkillLV");
 		if (coin >= 0) ES2.Save(coin, "coin");
+		if (resetTimes > 0) ES2.Save(resetTimes, "resetTimes");
 		if (item >= 0)
 		{
 			var items = Enumerable.Repeat(-1, 150).ToArray();

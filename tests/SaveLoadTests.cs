@@ -9,8 +9,7 @@ public class SaveLoadTests
 	public void QuitSavesAndANewStartRestoresTheRun()
 	{
 		// A save past the tutorial (one rebirth): the daily bonus comes 4 s after the start.
-		string save = Play.Save(1);
-		ES2.Save(1, "resetTimes");
+		string save = Play.Save(1, resetTimes: 1);
 		Host h = Play.Start(save);
 		Play.Summon(h, 40);
 		h.Do("press MainGameUI.onClickSoldierButton");
